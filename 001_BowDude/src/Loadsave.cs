@@ -10,7 +10,6 @@ using Microsoft.Xna.Framework.Input; // for GamePadState
 using Microsoft.Xna.Framework.Storage; // for StorageDevice
 using System.IO; // for Stream
 using System.Xml.Serialization; // for XmlSerializer
-using LevelLoaderPC;
 
 
 

@@ -180,4 +180,13 @@ namespace BowDude
 
 
     }
+
+    // Names for the byte codes of the MasterState fields above, only the ones the code compares.
+    public enum masterstate : byte { MENUS = 0, INGAME = 1 }
+    public enum masterstate0 : byte { STORY = 0, MULTIPLAYER = 1, CREDITS = 2, EXIT = 3, LOCALORMULTIPLAYER = 5, FINTROSCREEN = 9 }
+    public enum masterstate1 : byte { INGAMECINEMATIC = 0, INGAMEPLAYERSTURN = 1, INGAMEENEMYSTURN = 2, INGAMEARROWCAM = 3, CREDITS = 5 }
+    public enum cinematicState : byte { INTRO = 0, ENDDISPLAY = 4 }
+    public enum multiplayerState : byte { NONE = 0, MAIN = 1, STARTLEVEL = 2 }
+    public enum whoseTurn : byte { PLAYER = 1 }
+    public enum MasterStateSTATE : byte { PAUSED = 1 }
 }
