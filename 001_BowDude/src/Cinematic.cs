@@ -357,12 +357,13 @@ namespace BowDude
                             spriteBatch.Draw(cinematic, new Rectangle(-100 + scrollneg, 630, 1440, 150), Color.White);
                             spriteBatch.Draw(tTextureLoader.aButton, new Rectangle(900, 560, 200, 200), Color.White);
 
-                            if (cCheckHit.headShot == true) //headshot
-                            {
+                        }
+                        // A head hit kills the arrow in the same step, so the banner does not
+                        // wait on dead.
+                        if (cCheckHit.headShot == true) //headshot
+                        {
 
-                                spriteBatch.Draw(HeadShot, new Rectangle(492, 30, 256, 128), Color.White);
-                            }
-
+                            spriteBatch.Draw(HeadShot, new Rectangle(492, 30, 256, 128), Color.White);
                         }
                     }
                 }

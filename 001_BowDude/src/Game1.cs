@@ -389,11 +389,11 @@ namespace BowDude
                 enemyPlayer.Draw(spriteBatch, camera, textureLoader);
             }
 
-            for (int i = 99; i > 0; i--)
+            for (int i = 99; i >= 0; i--)
             {
                 smokeParticle[i].Draw(spriteBatch, camera);
             }
-            for (int i = 63; i > 0; i--)
+            for (int i = 63; i >= 0; i--)
             {
                 fireBallParticle[i].Draw(spriteBatch, camera);
             }
