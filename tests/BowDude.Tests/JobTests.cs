@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace BowDude.Tests
+{
+    /// <summary>One short test for each job in shared/JOBS.md, through the running game.</summary>
+    public class JobTests
+    {
+        static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        [Fact]
+        public void StartShowsTheTitleWithMusicAndAPanningCamera()
+        {
+            using Play play = new Play();
+            float firstOffset = 0;
+            play.Wait(5).Do(() => firstOffset = play.Get<Camera>("camera").drawOffset.X).Wait(30).Run();
+
+            Assert.Equal((byte)masterstate0.FINTROSCREEN, play.State.masterState0);
+            Assert.True(Field<Cue>(play.Get<SoundEffects>("soundEffects"), "musicCue").IsPlaying);
+            Assert.NotEqual(firstOffset, play.Get<Camera>("camera").drawOffset.X);
+        }
+
+        [Fact]
+        public void StartOnAPadTakesControlAndLoadsTheSave()
+        {
+            using Play play = new Play(Play.Save(4, 2));
+            play.ToMenu().Run();
+
+            Assert.False(play.State.findControler);
+            Assert.Equal(4, play.State.levelProgress);
+            Assert.Equal(2, play.State.MultiplayerLevelProgress);
+            Assert.False(play.Get<Cinematic>("cinematic").canbuy);
+        }
+
+        [Fact]
+        public void ExitOnTheMainMenuQuits()
+        {
+            using Play play = new Play();
+            play.ToMenu().Press(Buttons.DPadDown).Press(Buttons.DPadDown).Press(Buttons.DPadDown)
+                .Until(s => s.masterState0 == (byte)masterstate0.EXIT).Press(Buttons.A).Wait(600);
+
+            play.RunToExit();
+            Assert.True(play.Get<MenuControls>("menuControls").exit);
+        }
+
+        [Fact]
+        public void CreditsShowAndALeavesThem()
+        {
+            using Play play = new Play();
+            play.ToMenu().Press(Buttons.DPadDown).Press(Buttons.DPadDown).Until(s => s.masterState0 == (byte)masterstate0.CREDITS)
+                .Press(Buttons.A).Until(s => s.credits).Press(Buttons.A).Until(s => !s.credits).Run();
+        }
+
+        [Fact]
+        public void LevelSelectStaysWithinProgressAndBGoesBack()
+        {
+            using Play play = new Play(Play.Save(3));
+            int furthest = 0;
+            play.ToMenu().Press(Buttons.A).Until(s => s.masterState0 == (byte)masterstate0.LOCALORMULTIPLAYER)
+                .Press(Buttons.DPadRight).Press(Buttons.DPadRight).Press(Buttons.DPadRight)
+                .Do(() => furthest = play.State.levelNumber)
+                .Press(Buttons.DPadLeft).Until(s => s.levelNumber == 2)
+                .Press(Buttons.B).Until(s => s.masterState0 == (byte)masterstate0.STORY && s.levelNumber == 1).Run();
+
+            Assert.Equal(3, furthest);
+        }
+
+        [Fact]
+        public void PauseResumesTheTurnAndExitGoesBackToLevelOne()
+        {
+            using Play play = new Play(Play.Save(3));
+            play.ToMenu().Press(Buttons.A).Press(Buttons.DPadRight).Until(s => s.levelNumber == 2).ToLevel()
+                .Press(Buttons.Start).Until(s => s.masterState1 == 4).Press(Buttons.A).Until(s => s.masterState1 == 1)
+                .Press(Buttons.Start).Press(Buttons.DPadDown).Until(s => s.masterState10 == 1)
+                .Press(Buttons.A).Until(s => s.masterState == (byte)masterstate.MENUS).Run();
+
+            Assert.Equal(1, play.State.levelNumber);
+        }
+
+        [Fact]
+        public void TrialGateShowsThePurchaseScreenAtLevelEight()
+        {
+            using Play play = new Play(Play.Save(8));
+            play.ToMenu().Press(Buttons.DPadDown).Press(Buttons.A).Until(s => s.masterState0 == (byte)masterstate0.MULTIPLAYER)
+                .Press(Buttons.DPadUp).Press(Buttons.A).Until(s => s.masterState0 == (byte)masterstate0.LOCALORMULTIPLAYER)
+                .Do(() => play.State.levelNumber = 8).ToLevel().Until(s => s.masterState1 == (byte)masterstate1.CREDITS)
+                .Press(Buttons.X).Until(s => play.Get<Cinematic>("cinematic").displaylocal).Press(Buttons.B).Wait(600);
+
+            play.RunToExit();
+            Assert.False(play.State.multiplayer);
+        }
+
+        [Fact]
+        public void LevelEditorKeysMoveWallsAndPlayers()
+        {
+            using Play play = new Play();
+            Walls[] walls = play.Get<Walls[]>("wall");
+            EnemyPlayer enemy = play.Get<EnemyPlayer>("enemyPlayer");
+            float wallX = 0, enemyX = 0;
+            play.Wait(5).Key(Keys.M).Key(Keys.M).Until(s => s.masterState == 2)
+                .Key(Keys.K).Do(() => wallX = walls[1].position.X).Key(Keys.D).Key(Keys.B)
+                .Key(Keys.M).Until(s => s.masterState == 3).Do(() => enemyX = enemy.position.X).Key(Keys.Right).Run();
+
+            Assert.Equal(1, play.Get<LevelEditor>("levelEditor").wallID);
+            Assert.Equal(wallX + 64, walls[1].position.X);
+            Assert.Equal(1, walls[1].blockType);
+            Assert.Equal(enemyX + 64, enemy.position.X);
+        }
+    }
+}

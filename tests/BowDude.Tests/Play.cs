@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using BowDude.Pad;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace BowDude.Tests
+{
+    /// <summary>
+    /// Runs the real Game1 as Program does, with two virtual pads, through a script of steps: one
+    /// step is tried each Draw (SDL takes new pad state once a frame) and the next waits until it
+    /// holds. The game exits when the script ends, or fails the test past the frame limit.
+    /// </summary>
+    sealed class Play : IDisposable
+    {
+        public readonly Game1 Game;
+        public readonly VirtualPad Pad1, Pad2;
+        readonly Queue<Func<bool>> steps = new Queue<Func<bool>>();
+        int frames;
+        const int Limit = 4000;
+
+        public Play(string save = null)
+        {
+            string home = Directory.CreateTempSubdirectory().FullName;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+            if (save != null)
+            {
+                Directory.CreateDirectory(Path.Combine(home, "SavedGames", "Ricochet Assassin Lost Levels"));
+                File.WriteAllText(Path.Combine(home, "SavedGames", "Ricochet Assassin Lost Levels", "savegame.sav"), save);
+            }
+            Game = new Game1();
+            Pad1 = new VirtualPad();
+            Pad2 = new VirtualPad();
+            Game.Components.Add(new Driver(this));
+        }
+
+        public MasterState State => Get<MasterState>("masterState");
+
+        public T Get<T>(string field) => (T)typeof(Game1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+
+        /// <summary>A save of the given progress, as LoadSave writes it.</summary>
+        public static string Save(int level, int multiplayerLevel = 1) =>
+            "<SaveGameData><Level>" + level + "</Level><MultiplayerLevel>" + multiplayerLevel + "</MultiplayerLevel></SaveGameData>";
+
+        public Play Do(Action action) => Then(() => { action(); return true; });
+
+        public Play Then(Func<bool> step)
+        {
+            steps.Enqueue(step);
+            return this;
+        }
+
+        public Play Until(Func<MasterState, bool> condition) => Then(() => condition(State));
+
+        public Play Wait(int count)
+        {
+            for (int i = 0; i < count; i++)
+                Then(() => true);
+            return this;
+        }
+
+        /// <summary>Holds a button for a few frames, then lets it go for a few (most handlers act on release).</summary>
+        public Play Press(Buttons button, VirtualPad pad = null)
+        {
+            pad = pad ?? Pad1;
+            return Do(() => pad.SetButton(button, true)).Wait(4).Do(() => pad.SetButton(button, false)).Wait(4);
+        }
+
+        public Play Stick(Vector2 value, int count) => Do(() => Pad1.SetLeftStick(value)).Wait(count).Do(() => Pad1.SetLeftStick(Vector2.Zero)).Wait(2);
+
+        /// <summary>From the title screen, pad one takes control and the main menu shows.</summary>
+        public Play ToMenu() => Press(Buttons.Start).Until(s => s.masterState0 == (byte)masterstate0.STORY && !s.findControler);
+
+        /// <summary>From level select, A into the selected level, then A to leave its intro.</summary>
+        public Play ToLevel() => Press(Buttons.A).Until(s => s.masterState == (byte)masterstate.INGAME).Press(Buttons.A);
+
+        /// <summary>Presses and lets go of a key, as the level editor reads it.</summary>
+        public Play Key(Keys key)
+        {
+            List<Keys> keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return Do(() => keys.Add(key)).Wait(3).Do(() => keys.Remove(key)).Wait(3);
+        }
+
+        /// <summary>Runs the script to its end.</summary>
+        public void Run()
+        {
+            Game.Run();
+            Assert.True(steps.Count == 0, "the script stopped at a step that never held (" + steps.Count + " left after " + frames + " frames)");
+        }
+
+        /// <summary>Runs until the game quits by itself, before its script ends.</summary>
+        public void RunToExit()
+        {
+            Game.Run();
+            Assert.True(steps.Count > 0 && frames < Limit, "the game did not quit by itself");
+        }
+
+        /// <summary>
+        /// The game is left undisposed: once a Game is disposed, MonoGame 3.8.3 can't start another
+        /// in the same process (OpenAL and GLX stay shut down), while one left open does no harm.
+        /// </summary>
+        public void Dispose()
+        {
+            Pad1.Dispose();
+            Pad2.Dispose();
+        }
+
+        sealed class Driver : DrawableGameComponent
+        {
+            readonly Play play;
+
+            public Driver(Play play) : base(play.Game)
+            {
+                this.play = play;
+            }
+
+            public override void Draw(GameTime gameTime)
+            {
+                play.frames++;
+                if (play.steps.Count > 0 && play.steps.Peek()())
+                    play.steps.Dequeue();
+                if (play.steps.Count == 0 || play.frames > Limit)
+                    Game.Exit();
+            }
+        }
+    }
+}
