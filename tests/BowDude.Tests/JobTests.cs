@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -69,6 +68,88 @@ namespace BowDude.Tests
                 .Press(Buttons.B).Until(s => s.masterState0 == (byte)masterstate0.STORY && s.levelNumber == 1).Run();
 
             Assert.Equal(3, furthest);
+        }
+
+        [Fact]
+        public void ALevelIsAimedFiredHitAndWon()
+        {
+            using Play play = new Play();
+            EnemyPlayer enemy = play.Get<EnemyPlayer>("enemyPlayer");
+            bool tipBlocked = false;
+            int bodyHit = 0;
+            play.ToMenu().Press(Buttons.A).ToLevel().Until(s => s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
+                .Stick(new Vector2(-1, 0), 110).Press(Buttons.A)
+                .Do(() => tipBlocked = play.State.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
+                .Press(Buttons.B).Fire().Do(() => bodyHit = enemy.hp)
+                .Press(Buttons.A).Until(s => s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
+                .Press(Buttons.DPadLeft).Fire().Until(s => s.levelHeadShots[0])
+                .Press(Buttons.A).Until(s => s.levelNumber == 2 && s.masterState1 == (byte)masterstate1.INGAMECINEMATIC).Run();
+
+            Assert.True(tipBlocked);
+            Assert.Equal(50, bodyHit);
+            Assert.Equal(2, play.State.levelProgress);
+            Assert.Equal(2, play.State.levelShots[0]);
+        }
+
+        [Fact]
+        public void ANewFurthestLevelIsSavedAndReadBackOnTheNextStart()
+        {
+            string home;
+            using (Play first = new Play())
+            {
+                home = first.Home;
+                first.ToMenu().Press(Buttons.A).ToLevel().Until(s => s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
+                    .Press(Buttons.B).Stick(new Vector2(-1, 0), 110).Press(Buttons.DPadLeft).Fire()
+                    .Press(Buttons.A).Until(s => s.levelProgress == 2).Wait(5).Run();
+            }
+            using Play next = new Play(home: home);
+            next.ToMenu().Run();
+
+            Assert.Equal(2, next.State.levelProgress);
+            Assert.Equal(1, next.State.levelShots[0]);
+            Assert.True(next.State.levelHeadShots[0]);
+        }
+
+        [Fact]
+        public void WinningLevelThirtyShowsYouWinAndAGoesBackToTheTitle()
+        {
+            using Play play = new Play(Play.Save(30), paid: true);
+            play.ToMenu().Press(Buttons.A).Do(() => play.State.levelNumber = 30).ToLevel()
+                .Until(s => s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN).Stick(new Vector2(-1, -1), 10).Fire()
+                .Do(() => play.Get<EnemyPlayer>("enemyPlayer").hp = 100)
+                .Press(Buttons.A).Until(s => s.masterState1 == 6).Press(Buttons.A).Until(s => s.masterState == (byte)masterstate.MENUS).Run();
+
+            Assert.Equal(1, play.State.levelNumber);
+            Assert.Equal((byte)masterstate0.STORY, play.State.masterState0);
+        }
+
+        [Fact]
+        public void TwoPlayersTakeTurnsOnTheirOwnPads()
+        {
+            using Play play = new Play(paid: true);
+            play.ToMenu().Press(Buttons.DPadDown).Press(Buttons.A).Until(s => s.multiplayerState == (byte)multiplayerState.MAIN)
+                .Press(Buttons.Start, play.Pad2).Until(s => s.multiplayerState == (byte)multiplayerState.STARTLEVEL)
+                .ToLevel().Until(s => s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
+                .Stick(new Vector2(-1, -1), 10).Fire().Press(Buttons.A).Until(s => s.whosTurn == 2 && s.masterState1 == (byte)masterstate1.INGAMEENEMYSTURN)
+                .Fire(play.Pad2).Press(Buttons.A, play.Pad2).Until(s => s.whosTurn == 1 && s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
+                .Fire().Do(() => play.Get<EnemyPlayer>("enemyPlayer").hp = 100)
+                .Press(Buttons.A).Until(s => s.MultiplayerLevelProgress == 2).Run();
+
+            Assert.Equal(2, play.State.MultiplayerLevel);
+            Assert.Equal(1, play.State.levelProgress);
+        }
+
+        [Fact]
+        public void WindPlaysItsCueOnlyWhenTheLevelIsWindy()
+        {
+            using Play play = new Play(Play.Save(6));
+            SoundEffects sounds = play.Get<SoundEffects>("soundEffects");
+            bool calm = false;
+            play.ToMenu().Do(() => calm = Field<Cue>(sounds, "windCue").IsPaused).Press(Buttons.A).Do(() => play.State.levelNumber = 6).ToLevel()
+                .Until(s => !Field<Cue>(sounds, "windCue").IsPaused).Run();
+
+            Assert.True(calm);
+            Assert.NotEqual(0, play.Get<ElementVar>("elementVar").wind);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using BowDude.Pad;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -20,11 +21,17 @@ namespace BowDude.Tests
         public readonly VirtualPad Pad1, Pad2;
         readonly Queue<Func<bool>> steps = new Queue<Func<bool>>();
         int frames;
+        static readonly List<Game1> Finished = new List<Game1>();
         const int Limit = 4000;
 
-        public Play(string save = null)
+        /// <summary>The user's data folder that holds the storage device's containers.</summary>
+        public readonly string Home;
+
+        /// <summary>paid: the game is bought (not in trial mode) for this run.</summary>
+        public Play(string save = null, string home = null, bool paid = false)
         {
-            string home = Directory.CreateTempSubdirectory().FullName;
+            Guide.IsTrialMode = !paid;
+            Home = home = home ?? Directory.CreateTempSubdirectory().FullName;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
             if (save != null)
             {
@@ -77,6 +84,11 @@ namespace BowDude.Tests
         /// <summary>From level select, A into the selected level, then A to leave its intro.</summary>
         public Play ToLevel() => Press(Buttons.A).Until(s => s.masterState == (byte)masterstate.INGAME).Press(Buttons.A);
 
+        public Arrows Arrow => Get<Arrows[]>("arrow")[State.currentArrow];
+
+        /// <summary>Fires with A on the given pad and waits until the arrow has landed.</summary>
+        public Play Fire(VirtualPad pad = null) => Press(Buttons.A, pad).Until(s => s.masterState1 == (byte)masterstate1.INGAMEARROWCAM && Arrow.dead);
+
         /// <summary>Presses and lets go of a key, as the level editor reads it.</summary>
         public Play Key(Keys key)
         {
@@ -100,12 +112,15 @@ namespace BowDude.Tests
 
         /// <summary>
         /// The game is left undisposed: once a Game is disposed, MonoGame 3.8.3 can't start another
-        /// in the same process (OpenAL and GLX stay shut down), while one left open does no harm.
+        /// in the same process (OpenAL and GLX stay shut down). It is kept referenced, as its
+        /// finalizer would free X resources from another thread and crash the process.
         /// </summary>
         public void Dispose()
         {
             Pad1.Dispose();
             Pad2.Dispose();
+            Finished.Add(Game);
+            Guide.IsTrialMode = true;
         }
 
         sealed class Driver : DrawableGameComponent
