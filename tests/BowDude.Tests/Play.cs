@@ -35,8 +35,8 @@ namespace BowDude.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
             if (save != null)
             {
-                Directory.CreateDirectory(Path.Combine(home, "SavedGames", "Ricochet Assassin Lost Levels"));
-                File.WriteAllText(Path.Combine(home, "SavedGames", "Ricochet Assassin Lost Levels", "savegame.sav"), save);
+                string container = Directory.CreateDirectory(Path.Combine(home, "SavedGames", "Ricochet Assassin Lost Levels")).FullName;
+                File.WriteAllText(Path.Combine(container, "savegame.sav"), save);
             }
             Game = new Game1();
             Pad1 = new VirtualPad();
