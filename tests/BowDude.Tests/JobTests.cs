@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
@@ -10,9 +8,6 @@ namespace BowDude.Tests
     /// <summary>One short test for each job in shared/JOBS.md, through the running game.</summary>
     public class JobTests
     {
-        static T Field<T>(object owner, string name) =>
-            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-
         [Fact]
         public void StartShowsTheTitleWithMusicAndAPanningCamera()
         {
@@ -21,7 +16,7 @@ namespace BowDude.Tests
             play.Wait(5).Do(() => firstOffset = play.Get<Camera>("camera").drawOffset.X).Wait(30).Run();
 
             Assert.Equal((byte)masterstate0.FINTROSCREEN, play.State.masterState0);
-            Assert.True(Field<Cue>(play.Get<SoundEffects>("soundEffects"), "musicCue").IsPlaying);
+            Assert.True(Play.Field<Cue>(play.Get<SoundEffects>("soundEffects"), "musicCue").IsPlaying);
             Assert.NotEqual(firstOffset, play.Get<Camera>("camera").drawOffset.X);
         }
 
@@ -145,8 +140,8 @@ namespace BowDude.Tests
             using Play play = new Play(Play.Save(6));
             SoundEffects sounds = play.Get<SoundEffects>("soundEffects");
             bool calm = false;
-            play.ToMenu().Do(() => calm = Field<Cue>(sounds, "windCue").IsPaused).Press(Buttons.A).Do(() => play.State.levelNumber = 6).ToLevel()
-                .Until(s => !Field<Cue>(sounds, "windCue").IsPaused).Run();
+            play.ToMenu().Do(() => calm = Play.Field<Cue>(sounds, "windCue").IsPaused).Press(Buttons.A).Do(() => play.State.levelNumber = 6).ToLevel()
+                .Until(s => !Play.Field<Cue>(sounds, "windCue").IsPaused).Run();
 
             Assert.True(calm);
             Assert.NotEqual(0, play.Get<ElementVar>("elementVar").wind);

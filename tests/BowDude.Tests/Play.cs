@@ -46,7 +46,11 @@ namespace BowDude.Tests
 
         public MasterState State => Get<MasterState>("masterState");
 
-        public T Get<T>(string field) => (T)typeof(Game1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+        public T Get<T>(string field) => Field<T>(Game, field);
+
+        /// <summary>A private field of one of the game's objects.</summary>
+        public static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
         /// <summary>A save of the given progress, as LoadSave writes it.</summary>
         public static string Save(int level, int multiplayerLevel = 1) =>
