@@ -23,7 +23,7 @@ namespace BowDude.Tests
         [Fact]
         public void StartOnAPadTakesControlAndLoadsTheSave()
         {
-            using Play play = new Play(Play.Save(4, 2));
+            using Play play = new Play(4, 2);
             play.ToMenu().Run();
 
             Assert.False(play.State.findControler);
@@ -54,7 +54,7 @@ namespace BowDude.Tests
         [Fact]
         public void LevelSelectStaysWithinProgressAndBGoesBack()
         {
-            using Play play = new Play(Play.Save(3));
+            using Play play = new Play(3);
             int furthest = 0;
             play.ToMenu().Press(Buttons.A).Until(s => s.masterState0 == (byte)masterstate0.LOCALORMULTIPLAYER)
                 .Press(Buttons.DPadRight).Press(Buttons.DPadRight).Press(Buttons.DPadRight)
@@ -108,7 +108,7 @@ namespace BowDude.Tests
         [Fact]
         public void WinningLevelThirtyShowsYouWinAndAGoesBackToTheTitle()
         {
-            using Play play = new Play(Play.Save(30), paid: true);
+            using Play play = new Play(30, paid: true);
             play.ToMenu().Press(Buttons.A).Do(() => play.State.levelNumber = 30).ToLevel()
                 .Until(s => s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN).Stick(new Vector2(-1, -1), 10).Fire()
                 .Do(() => play.Get<EnemyPlayer>("enemyPlayer").hp = 100)
@@ -137,7 +137,7 @@ namespace BowDude.Tests
         [Fact]
         public void WindPlaysItsCueOnlyWhenTheLevelIsWindy()
         {
-            using Play play = new Play(Play.Save(6));
+            using Play play = new Play(6);
             SoundEffects sounds = play.Get<SoundEffects>("soundEffects");
             bool calm = false;
             play.ToMenu().Do(() => calm = Play.Field<Cue>(sounds, "windCue").IsPaused).Press(Buttons.A).Do(() => play.State.levelNumber = 6).ToLevel()
@@ -150,7 +150,7 @@ namespace BowDude.Tests
         [Fact]
         public void PauseResumesTheTurnAndExitGoesBackToLevelOne()
         {
-            using Play play = new Play(Play.Save(3));
+            using Play play = new Play(3);
             play.ToMenu().Press(Buttons.A).Press(Buttons.DPadRight).Until(s => s.levelNumber == 2).ToLevel()
                 .Press(Buttons.Start).Until(s => s.masterState1 == 4).Press(Buttons.A).Until(s => s.masterState1 == 1)
                 .Press(Buttons.Start).Press(Buttons.DPadDown).Until(s => s.masterState10 == 1)
@@ -162,7 +162,7 @@ namespace BowDude.Tests
         [Fact]
         public void TrialGateShowsThePurchaseScreenAtLevelEight()
         {
-            using Play play = new Play(Play.Save(8));
+            using Play play = new Play(8);
             play.ToMenu().Press(Buttons.DPadDown).Press(Buttons.A).Until(s => s.masterState0 == (byte)masterstate0.MULTIPLAYER)
                 .Press(Buttons.DPadUp).Press(Buttons.A).Until(s => s.masterState0 == (byte)masterstate0.LOCALORMULTIPLAYER)
                 .Do(() => play.State.levelNumber = 8).ToLevel().Until(s => s.masterState1 == (byte)masterstate1.CREDITS)

@@ -27,16 +27,22 @@ namespace BowDude.Tests
         /// <summary>The user's data folder that holds the storage device's containers.</summary>
         public readonly string Home;
 
-        /// <summary>paid: the game is bought (not in trial mode) for this run.</summary>
-        public Play(string save = null, string home = null, bool paid = false)
+        /// <summary>
+        /// level, multiplayerLevel: the progress of a save that LoadSave writes before the game starts.
+        /// paid: the game is bought (not in trial mode) for this run.
+        /// </summary>
+        public Play(byte? level = null, byte multiplayerLevel = 1, string home = null, bool paid = false)
         {
             Guide.IsTrialMode = !paid;
             Home = home = home ?? Directory.CreateTempSubdirectory().FullName;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
-            if (save != null)
+            if (level != null)
             {
-                string container = Directory.CreateDirectory(Path.Combine(home, "SavedGames", "Ricochet Assassin Lost Levels")).FullName;
-                File.WriteAllText(Path.Combine(container, "savegame.sav"), save);
+                MasterState progress = new MasterState { levelProgress = level.Value, MultiplayerLevelProgress = multiplayerLevel };
+                LoadSave writer = new LoadSave(null, progress, new Level(), null, null, null, null, null);
+                writer.LoadGame(PlayerIndex.One);
+                writer.SaveGame();
+                writer.Update(new GameTime());
             }
             Game = new Game1();
             Pad1 = new VirtualPad();
@@ -51,10 +57,6 @@ namespace BowDude.Tests
         /// <summary>A private field of one of the game's objects.</summary>
         public static T Field<T>(object owner, string name) =>
             (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-
-        /// <summary>A save of the given progress, as LoadSave writes it.</summary>
-        public static string Save(int level, int multiplayerLevel = 1) =>
-            "<SaveGameData><Level>" + level + "</Level><MultiplayerLevel>" + multiplayerLevel + "</MultiplayerLevel></SaveGameData>";
 
         public Play Do(Action action) => Then(() => { action(); return true; });
 

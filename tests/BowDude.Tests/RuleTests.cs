@@ -22,7 +22,7 @@ namespace BowDude.Tests
         [Fact]
         public void AWallTurnsTheArrowBack()
         {
-            using Play play = new Play(Play.Save(2));
+            using Play play = new Play(2);
             Walls wall = play.Get<Walls[]>("wall")[0];
             play.ToMenu().Press(Buttons.A).Press(Buttons.DPadRight).Until(s => s.levelNumber == 2).ToLevel()
                 .Until(s => s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
@@ -36,7 +36,7 @@ namespace BowDude.Tests
         [Fact]
         public void LevelSelectStopsAtThirtyAndAtTenInTwoPlayer()
         {
-            using Play play = new Play(Play.Save(40, 40), paid: true);
+            using Play play = new Play(40, 40, paid: true);
             play.ToMenu().Press(Buttons.A).Do(() => play.State.levelNumber = 29).Press(Buttons.DPadRight).Press(Buttons.DPadRight)
                 .Until(s => s.levelNumber == 30).Press(Buttons.B).Press(Buttons.DPadDown).Press(Buttons.A)
                 .Until(s => s.multiplayer).Do(() => play.State.MultiplayerLevel = 9).Press(Buttons.DPadRight).Press(Buttons.DPadRight)
@@ -48,7 +48,7 @@ namespace BowDude.Tests
         [Fact]
         public void BOnTheMainMenuDeletesProgressAndGoesBackToTheTitle()
         {
-            using Play play = new Play(Play.Save(5, 3));
+            using Play play = new Play(5, 3);
             play.ToMenu().Until(s => s.levelProgress == 5).Press(Buttons.B)
                 .Until(s => s.masterState0 == (byte)masterstate0.FINTROSCREEN && s.findControler).Run();
 
