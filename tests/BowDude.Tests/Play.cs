@@ -37,17 +37,20 @@ namespace BowDude.Tests
             Home = home = home ?? Directory.CreateTempSubdirectory().FullName;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
             if (level != null)
-            {
-                MasterState progress = new MasterState { levelProgress = level.Value, MultiplayerLevelProgress = multiplayerLevel };
-                LoadSave writer = new LoadSave(null, progress, new Level(), null, null, null, null, null);
-                writer.LoadGame(PlayerIndex.One);
-                writer.SaveGame();
-                writer.Update(new GameTime());
-            }
+                WriteSave(new MasterState { levelProgress = level.Value, MultiplayerLevelProgress = multiplayerLevel });
             Game = new Game1();
             Pad1 = new VirtualPad();
             Pad2 = new VirtualPad();
             Game.Components.Add(new Driver(this));
+        }
+
+        /// <summary>Saves the given state to the storage device, as the game does after a level.</summary>
+        public static void WriteSave(MasterState state)
+        {
+            LoadSave writer = new LoadSave(null, state, new Level(), null, null, null, null, null);
+            writer.LoadGame(PlayerIndex.One);
+            writer.SaveGame();
+            writer.Update(new GameTime());
         }
 
         public MasterState State => Get<MasterState>("masterState");

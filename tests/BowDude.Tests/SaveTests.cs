@@ -17,10 +17,7 @@ namespace BowDude.Tests
             saved.levelShots[0] = 4;
             saved.levelShots[29] = 9;
             saved.levelHeadShots[5] = true;
-            LoadSave writer = new LoadSave(null, saved, new Level(), null, null, null, null, null);
-            writer.LoadGame(PlayerIndex.One);
-            writer.SaveGame();
-            writer.Update(new GameTime());
+            Play.WriteSave(saved);
 
             MasterState read = new MasterState();
             new LoadSave(null, read, new Level(), null, null, null, null, null).LoadGame(PlayerIndex.One);
