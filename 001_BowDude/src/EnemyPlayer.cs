@@ -68,10 +68,10 @@ namespace BowDude
         {
             if (masterState.masterState == 1)
             {
-                if (playAnimation)
+                if (playAnimation && animationKey != 7)
                 {
-                    // time is shared with the head physics below. It is not reset once
-                    // animationKey reaches 7, so it keeps growing while the last frame holds.
+                    // time is shared with the head physics below. It stops at 0 once animationKey
+                    // reaches 7, so a head knocked off later starts its flight from 0.
                     time += gameTime.ElapsedGameTime.Milliseconds;
                     if (time > 100)
                     {

@@ -73,10 +73,10 @@ namespace BowDude
 
 
 
-                if (playAnimation == true)
+                if (playAnimation == true && animationKey != 7)
                 {
                     // Time only resets when a frame advances, so the frame steps once every 100 ms
-                    // or more and halts on frame 7.
+                    // or more and halts on frame 7, where time stops at 0.
                     time += gameTime.ElapsedGameTime.Milliseconds;
                     if (time > 100)
                     {
@@ -94,8 +94,8 @@ namespace BowDude
                     }
 
                 }
-                // This shares time with the bow animation. If both run at once, each adds the
-                // elapsed milliseconds on the same frame.
+                // This shares time with the bow animation, which stops adding to it on frame 7,
+                // so a head knocked off later starts its flight from 0.
                 if (decap == true)
                 {
                     time += gameTime.ElapsedGameTime.Milliseconds;

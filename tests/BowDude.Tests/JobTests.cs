@@ -121,16 +121,24 @@ namespace BowDude.Tests
         [Fact]
         public void TwoPlayersTakeTurnsOnTheirOwnPads()
         {
-            using Play play = new Play(paid: true);
+            using Play play = new Play(1, 5, paid: true);
+            Player player = play.Get<Player>("player");
+            EnemyPlayer enemy = play.Get<EnemyPlayer>("enemyPlayer");
+            float headY = 0;
             play.ToMenu().Press(Buttons.DPadDown).Press(Buttons.A).Until(s => s.multiplayerState == (byte)multiplayerState.MAIN)
                 .Press(Buttons.Start, play.Pad2).Until(s => s.multiplayerState == (byte)multiplayerState.STARTLEVEL)
-                .ToLevel().Until(s => s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
-                .Stick(new Vector2(-1, -1), 10).Fire().Press(Buttons.A).Until(s => s.whosTurn == 2 && s.masterState1 == (byte)masterstate1.INGAMEENEMYSTURN)
-                .Fire(play.Pad2).Press(Buttons.A, play.Pad2).Until(s => s.whosTurn == 1 && s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
-                .Fire().Do(() => play.Get<EnemyPlayer>("enemyPlayer").hp = 100)
-                .Press(Buttons.A).Until(s => s.MultiplayerLevelProgress == 2).Run();
+                .Press(Buttons.DPadRight).Press(Buttons.DPadRight).Press(Buttons.DPadRight).Press(Buttons.DPadRight)
+                .Until(s => s.MultiplayerLevel == 5).ToLevel().Until(s => s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
+                .Stick(new Vector2(-1, 1), 10).Fire().Press(Buttons.A).Until(s => s.whosTurn == 2 && s.masterState1 == (byte)masterstate1.INGAMEENEMYSTURN)
+                // Player two holds his aim a while after his bow animation has ended.
+                .Stick(new Vector2(-1, 1), 10, play.Pad2).Wait(150).Fire(play.Pad2)
+                .Press(Buttons.A, play.Pad2).Until(s => s.whosTurn == 1 && s.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
+                // Level 5's explosive arrow, over both walls into player two's body: his head is thrown up.
+                .Do(() => { player.angle = -45; player.power = 17.8f; }).Fire().Wait(10).Do(() => headY = enemy.headPosition.Y)
+                .Press(Buttons.A).Until(s => s.MultiplayerLevelProgress == 6).Run();
 
-            Assert.Equal(2, play.State.MultiplayerLevel);
+            Assert.True(headY < enemy.position.Y - 82, "the head fell from " + (enemy.position.Y - 82) + " to " + headY);
+            Assert.Equal(6, play.State.MultiplayerLevel);
             Assert.Equal(1, play.State.levelProgress);
         }
 

@@ -85,7 +85,11 @@ namespace BowDude.Tests
             return Do(() => pad.SetButton(button, true)).Wait(4).Do(() => pad.SetButton(button, false)).Wait(4);
         }
 
-        public Play Stick(Vector2 value, int count) => Do(() => Pad1.SetLeftStick(value)).Wait(count).Do(() => Pad1.SetLeftStick(Vector2.Zero)).Wait(2);
+        public Play Stick(Vector2 value, int count, VirtualPad pad = null)
+        {
+            pad = pad ?? Pad1;
+            return Do(() => pad.SetLeftStick(value)).Wait(count).Do(() => pad.SetLeftStick(Vector2.Zero)).Wait(2);
+        }
 
         /// <summary>From the title screen, pad one takes control and the main menu shows.</summary>
         public Play ToMenu() => Press(Buttons.Start).Until(s => s.masterState0 == (byte)masterstate0.STORY && !s.findControler);
