@@ -59,8 +59,8 @@ namespace BowDude
                     if (Math.Abs(enemyPlayer.position.X - player.position.X) > 500)
                     {
                         // The pan moves at 1/10000 of the gap between players per millisecond.
-                        // Once the offset brings them within 500 units on screen, the else branch
-                        // takes over.
+                        // Cinematic fades to black once the offset reaches 200 and sets time back
+                        // to -2000, so the pan repeats until A starts the turn.
                         drawOffsetVelocity.X = (enemyPlayer.position.X - player.position.X) / 10000;
                         drawOffset.X = player.position.X - enemyPlayer.position.X + (drawOffsetVelocity.X * time);
                     }

@@ -211,12 +211,11 @@ namespace BowDude
                             {
                                 if (fade < 255)
                                 {
-                                    fade += 5;
+                                    // Capped at 255, so a fade left at a half value by the 2.5
+                                    // steps still lands on 255 below.
+                                    fade = MathHelper.Min(fade + 5, 255);
                                     fadeColor.A = (byte)fade;
                                 }
-                                // This needs fade to land exactly on 255. Steps of 5 from 0 do
-                                // land there, but a fade left at a half value by the 2.5 steps
-                                // would not.
                                 if(fade == 255)
                                 {
                                     cam.time = -2000;
