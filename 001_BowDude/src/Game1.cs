@@ -278,9 +278,9 @@ namespace BowDude
 
                         if (GamePad.GetState(id).Buttons.Start == ButtonState.Pressed)
                         {
-                            controllingPlayer2 = id;
-                            if (controllingPlayer != controllingPlayer2)
+                            if (controllingPlayer != id)
                             {
+                                controllingPlayer2 = id;
                                 // SignedInGamers returns null for a pad with no signed-in profile,
                                 // so gamer can be null here.
                                 gamer = Gamer.SignedInGamers[controllingPlayer];

@@ -86,8 +86,8 @@ namespace BowDude
                 if (keyboardState.IsKeyUp(Keys.V) && previousKeyboardState.IsKeyDown(Keys.V)) { wall[wallID].blockType--; }
                 if (keyboardState.IsKeyUp(Keys.B) && previousKeyboardState.IsKeyDown(Keys.B)) { wall[wallID].blockType++; }
                 //rotation
-                if (keyboardState.IsKeyUp(Keys.E)) { wall[wallID].rotation -= 0.01f; }
-                if (keyboardState.IsKeyUp(Keys.Q)) { wall[wallID].rotation += 0.01f; }
+                if (keyboardState.IsKeyDown(Keys.E)) { wall[wallID].rotation -= 0.01f; }
+                if (keyboardState.IsKeyDown(Keys.Q)) { wall[wallID].rotation += 0.01f; }
                 //rotation speed
                 if (keyboardState.IsKeyUp(Keys.NumPad1) && previousKeyboardState.IsKeyDown(Keys.NumPad1)) { wall[wallID].speed -= 0.01f; }
                 if (keyboardState.IsKeyUp(Keys.NumPad3) && previousKeyboardState.IsKeyDown(Keys.NumPad3)) { wall[wallID].speed += 0.01f; }

@@ -109,10 +109,7 @@ namespace BowDude
                         }
                         else if (masterState.masterState0 == (byte)masterstate0.CREDITS)
                         {
-                            // On PC, Credits jumps into the game with the enemy's turn instead of
-                            // setting the credits flag.
-                            masterState.masterState = (byte)masterstate.INGAME;
-                            masterState.masterState1 = (byte)masterstate1.INGAMEENEMYSTURN;
+                            masterState.credits = true;
                         }
                         else if (masterState.masterState0 == (byte)masterstate0.EXIT)
                         {

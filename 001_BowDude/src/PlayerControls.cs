@@ -231,7 +231,7 @@ namespace BowDude
                     // finish before the turn returns.
                     if (arrow[masterState.currentArrow].dead)
                     {
-                        if (keyboardState.IsKeyDown(Keys.B))
+                        if (keyboardState.IsKeyDown(Keys.B) && !masterState.cinematicOn)
                         {
                             masterState.masterState1 = 1;
 
@@ -249,6 +249,7 @@ namespace BowDude
                             // a fade from 0 in place of a new turn.
                             if (enemyPlayer.hp >= 100)
                             {
+                                masterState.cinematicOn = true;
                                 masterState.cinematicState = 2;
                                 masterState.masterState1 = 3;
                                 cinematic.fadeOn = true;
@@ -1111,18 +1112,13 @@ namespace BowDude
                             {
                                 player.angle = 180;
                             }
-                            // Here the opponent's facing is set only when no draw is in progress.
-                            // Player one's facing is always set.
-                            if (!draw)
+                            if (player.position.X > enemyPlayer.position.X)
                             {
-                                if (player.position.X > enemyPlayer.position.X)
-                                {
-                                    enemyPlayer.angle = 0;
-                                }
-                                else
-                                {
-                                    enemyPlayer.angle = 180;
-                                }
+                                enemyPlayer.angle = 0;
+                            }
+                            else
+                            {
+                                enemyPlayer.angle = 180;
                             }
 
                             masterState.multiplayerState = 0;
