@@ -122,12 +122,12 @@ namespace BowDude
                     time += gameTime.ElapsedGameTime.Milliseconds;
                     if (time > 0)
                     {
-                        for (int p = 0; p < 60; p++)
+                        for (int p = 0; p < 60 && particleToSpawn > 0; p++)
                         {
                             foreach (BloodParticle v in bloodParticle)
                             {
                                 ///sets baloonish mark for backgrouned
-                                if (p == 0 && particleToSpawn == 120)
+                                if (p == 0 && particleToSpawn == 120 && !v.alive)
                                 {
                                     v.bloodTexture = textureLoader.explosiveMark;
                                     v.orgin = new Vector2(v.bloodTexture.Width / 2, v.bloodTexture.Height / 2);
@@ -154,11 +154,10 @@ namespace BowDude
                                     }
                                     else if (bloodType == 1)
                                     {
-                                        // After 15 guts a slot switches to type 2 without changing
-                                        // this particle's texture, but it is still revived below
-                                        // with the settings it last had.
+                                        // After 15 guts the mode switches to type 2 and this
+                                        // slot is left for the next one, which gets a bone.
                                         if (guts == 15)
-                                        { bloodType = 2; }
+                                        { bloodType = 2; continue; }
                                         else
                                         {
                                             if (head) { v.bloodTexture = textureLoader.bloodParticle; v.blood = true; }
@@ -173,7 +172,7 @@ namespace BowDude
                                     else if (bloodType == 2)
                                     {
                                         if (bones == 15)
-                                        { bloodType = 0; }
+                                        { bloodType = 0; continue; }
                                         else
                                         {
                                             if (head) { v.bloodTexture = textureLoader.meatChunk; }
@@ -208,8 +207,8 @@ namespace BowDude
                             {
                                 bloodType = 2;
                             }
-                            // Counters reset only when the count hits exactly zero. Skipping over
-                            // zero leaves them set for the next burst.
+                            // The loop stops once the count reaches zero, so the counters reset
+                            // here for the next burst.
                             if (particleToSpawn == 0)
                             {
                                 bones = 0;
@@ -259,10 +258,6 @@ namespace BowDude
                                 }
                             }
                             time = 0;
-                            // The count drops again here, so each ring takes about 32 off
-                            // particleToSpawn, and the count goes down even when the pool had no
-                            // free particle.
-                            particleToSpawn--;
                         }
                         // Each ring is slower by 1. Once power is negative, velocities point the
                         // other way.
@@ -301,7 +296,6 @@ namespace BowDude
                                 }
                             }
                             time = 0;
-                            particleToSpawn--;
                         }
                         power -= 1;
                     }
