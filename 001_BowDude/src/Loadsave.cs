@@ -344,7 +344,7 @@ namespace BowDude
 
                 // WaitOne above blocks the calling thread until the container opens. Since this
                 // runs from Update, the game stalls for that frame.
-                StorageContainer container = device.EndOpenContainer(result);
+                using StorageContainer container = device.EndOpenContainer(result);
 
                 // Close the wait handle.
                 result.AsyncWaitHandle.Close();
@@ -360,7 +360,7 @@ namespace BowDude
                     container.DeleteFile(filename);
 
                 // Create the file.
-                Stream stream = container.CreateFile(filename);
+                using Stream stream = container.CreateFile(filename);
 
                 // Convert the object to XML data and put it in the stream.
                 XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
@@ -393,7 +393,7 @@ namespace BowDude
                 // Wait for the WaitHandle to become signaled.
                 result.AsyncWaitHandle.WaitOne();
 
-                StorageContainer container = device.EndOpenContainer(result);
+                using StorageContainer container = device.EndOpenContainer(result);
 
                 // Close the wait handle.
                 result.AsyncWaitHandle.Close();
@@ -408,7 +408,7 @@ namespace BowDude
                 }
 
                 // Open the file.
-                Stream stream = container.OpenFile(filename, FileMode.Open);
+                using Stream stream = container.OpenFile(filename, FileMode.Open);
 
                 // Read the data from the file.
                 XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
