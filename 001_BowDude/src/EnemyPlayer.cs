@@ -77,13 +77,10 @@ namespace BowDude
                     {
                         // Eight frames, 0 to 7. Each step moves the sheet window by one frame
                         // width: 136 for the body and 168 for the arm.
-                        if (animationKey != 7)
-                        {
-                            time = 0;
-                            animationOffset.X += 136;
-                            animationArmOffset.X += 168;
-                            animationKey += 1;
-                        }
+                        time = 0;
+                        animationOffset.X += 136;
+                        animationArmOffset.X += 168;
+                        animationKey += 1;
                     }
 
                 }

@@ -80,17 +80,14 @@ namespace BowDude
                     time += gameTime.ElapsedGameTime.Milliseconds;
                     if (time > 100)
                     {
-                        if (animationKey != 7)
-                        {
-                            time = 0;
-                            // Each body frame is 136 px wide in the sheet. Frame 3 begins at X = 3
-                            // * 136 = 408.
-                            animationOffset.X += 136;
-                            // Arm frames are 168 px wide, so the arm strip stays in step with the
-                            // body strip.
-                            animationArmOffset.X += 168;
-                            animationKey++;
-                        }
+                        time = 0;
+                        // Each body frame is 136 px wide in the sheet. Frame 3 begins at X = 3
+                        // * 136 = 408.
+                        animationOffset.X += 136;
+                        // Arm frames are 168 px wide, so the arm strip stays in step with the
+                        // body strip.
+                        animationArmOffset.X += 168;
+                        animationKey++;
                     }
 
                 }
