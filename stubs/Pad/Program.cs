@@ -1,4 +1,4 @@
-// Stand-in for the game pad: runs the game as 001_BowDude's Program does, with two virtual pads
+// Stand-in for the game pad: runs the game as BowDude's Program does, with two virtual pads
 // driven from the keyboard, so that a person can play without a pad. Left Shift moves the keys to
 // pad two.
 using Microsoft.Xna.Framework;
