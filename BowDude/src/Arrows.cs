@@ -151,7 +151,7 @@ namespace BowDude
 
                         // The fire frame (256x170, origin 168,85) is drawn before the arrow, so
                         // the arrow appears on top of it.
-                        spriteBatch.Draw(arrowFireTexture, new Rectangle((int)(this.position.X + cam.drawOffset.X), (int)(this.position.Y + cam.drawOffset.Y), 256, 170), new Rectangle?(new Rectangle(0, fireAnimationOffset, 256, 170)), Color.White, this.rotation, new Vector2(168, 85), SpriteEffects.None, 0f);
+                        spriteBatch.Draw(arrowFireTexture, new Rectangle((int)(this.position.X + cam.drawOffset.X), (int)(this.position.Y + cam.drawOffset.Y), 256, 170), new Rectangle(0, fireAnimationOffset, 256, 170), Color.White, this.rotation, new Vector2(168, 85), SpriteEffects.None, 0f);
                     }
                     // The arrow is drawn at half scale around the origin (128,128).
                     spriteBatch.Draw(arrowTexture, new Vector2(position.X + cam.drawOffset.X, position.Y + cam.drawOffset.Y), null, Color.White, rotation, orgin, 0.5f, SpriteEffects.None, 0.9f);

@@ -72,9 +72,9 @@ namespace BowDude
                     {
                         // time is summed milliseconds and also scales the gravity and wind added
                         // each frame, so acceleration grows the longer a particle falls.
-                        time += (float)gameTime.ElapsedGameTime.Milliseconds;
+                        time += gameTime.ElapsedGameTime.Milliseconds;
                         velocity.Y = velocity.Y + elementVar.gravity * time;
-                        velocity.X = velocity.X + elementVar.wind * (float)time;
+                        velocity.X = velocity.X + elementVar.wind * time;
 
 
                         float distanceCovered = 0.5f * elementVar.gravity * (time * time);//Distance covered by the meat
@@ -89,7 +89,7 @@ namespace BowDude
 
                         // The fall uses the clamped velocity plus the clamped 0.5 * g * t^2 term,
                         // so it can drop up to 128 pixels in one frame.
-                        position.Y = position.Y + (velocity.Y + (float)distanceCovered);
+                        position.Y = position.Y + (velocity.Y + distanceCovered);
                         position.X += (velocity.X);
 
                         if (blood)
@@ -113,7 +113,7 @@ namespace BowDude
                                 bloodTexture = textureLoader.bloodpudle;
                                 // Centres the puddle texture and lays it flat so it sits centred
                                 // on the landing point.
-                                orgin = new Vector2( (int)((float)bloodTexture.Width/2.0f), (int)((float)bloodTexture.Height/2.0f) );
+                                orgin = new Vector2( (int)(bloodTexture.Width/2.0f), (int)(bloodTexture.Height/2.0f) );
                                 rotation = 0.0f;
                             }
                             time = 0.0f;

@@ -93,16 +93,16 @@ namespace BowDude
                 {
                     // An invisible arrow has landed or is gone. The camera then holds its last
                     // spot instead of following.
-                    if(!arrow[(int)masterState.currentArrow].invisible)
+                    if(!arrow[masterState.currentArrow].invisible)
                     {
                     
-                      drawOffset.X = (scaleAmount * .5f - arrow[(int)masterState.currentArrow].position.X);
+                      drawOffset.X = (scaleAmount * .5f - arrow[masterState.currentArrow].position.X);
 
                       // The camera rises only when the arrow climbs above mid-screen of the
                       // resting view. Lower arrows leave Y unchanged.
-                      if (arrow[(int)masterState.currentArrow].position.Y < scaleAmount * .58064f * .5f - offsetY)
+                      if (arrow[masterState.currentArrow].position.Y < scaleAmount * .58064f * .5f - offsetY)
                         {
-                            drawOffset.Y = scaleAmount * .58064f * .5f - arrow[(int)masterState.currentArrow].position.Y;
+                            drawOffset.Y = scaleAmount * .58064f * .5f - arrow[masterState.currentArrow].position.Y;
                         }
                     }
                 }

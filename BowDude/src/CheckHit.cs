@@ -43,14 +43,14 @@ namespace BowDude
             // collision detection for arrow
             if (masterState.masterState == 1) // start 1
             {
-                // currentArrow is cast to int for indexing on every access, so it must be a whole
-                // number within the arrow array's range.
-                if (!arrow[(int)masterState.currentArrow].dead) // start 2
+                // currentArrow indexes the arrow array on every access, so it must stay within the
+                // array's range.
+                if (!arrow[masterState.currentArrow].dead) // start 2
                 {
                         // Body rectangle
                         Rectangle arrowRectangle = new Rectangle(
-                        (int)(arrow[(int)masterState.currentArrow].position.X - 2),      // X position 
-                        (int)(arrow[(int)masterState.currentArrow].position.Y - 2),      // Y position 
+                        (int)(arrow[masterState.currentArrow].position.X - 2),      // X position 
+                        (int)(arrow[masterState.currentArrow].position.Y - 2),      // Y position 
                         4,                                                               // width 
                         4);                                                              // height 
 
@@ -73,13 +73,13 @@ namespace BowDude
                             {
                                 // Type 0 is a plain arrow: it stops, blood spawns at the arrow's
                                 // height, and hp rises by 50.
-                                if (arrow[(int)masterState.currentArrow].arrowType == 0) // start 20
+                                if (arrow[masterState.currentArrow].arrowType == 0) // start 20
                                 {
-                                    arrow[(int)masterState.currentArrow].dead = true;
-                                    arrow[(int)masterState.currentArrow].fire = false;
+                                    arrow[masterState.currentArrow].dead = true;
+                                    arrow[masterState.currentArrow].fire = false;
                                     particleEmitter[0].bloodParticleOn = true; // turn on blood spawn
                                     particleEmitter[0].particleToSpawn = 100;
-                                    particleEmitter[0].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                    particleEmitter[0].position.Y = arrow[masterState.currentArrow].position.Y;
                                     particleEmitter[0].position.X = enemyPlayer.position.X;
                                     enemyPlayer.hp += 50;
                                     soundEffects.ImpactHuman();
@@ -87,10 +87,10 @@ namespace BowDude
 
                                 // Type 1 is explosive: the arrow is hidden, the head is launched
                                 // straight up and the body is hidden.
-                                if (arrow[(int)masterState.currentArrow].arrowType == 1) // start 21
+                                if (arrow[masterState.currentArrow].arrowType == 1) // start 21
                                 {
-                                    arrow[(int)masterState.currentArrow].invisible = true;
-                                    arrow[(int)masterState.currentArrow].dead = true;
+                                    arrow[masterState.currentArrow].invisible = true;
+                                    arrow[masterState.currentArrow].dead = true;
                                     enemyPlayer.decap = true;
                                     // Straight up in screen space (negative Y) at magnitude 8.
                                     enemyPlayer.decapVelocity = new Vector2(0,-1) * 8; // direction mulitply by force
@@ -98,26 +98,26 @@ namespace BowDude
                                     #region Particle
                                     {
                                         //particle 1
-                                        arrow[(int)masterState.currentArrow].dead = true;
+                                        arrow[masterState.currentArrow].dead = true;
                                         particleEmitter[2].bloodExplosionParticleOn = true;
                                         // The emitter timers used in the explosion are all 513.
                                         particleEmitter[2].time = 500 + 13;
                                         particleEmitter[2].particleToSpawn = 240; // between 0-255
-                                        particleEmitter[2].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[2].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[2].position.X = enemyPlayer.position.X;
                                         particleEmitter[2].power = 4;
                                         //particle 2
                                         particleEmitter[0].smokeParticleOn = true;
                                         particleEmitter[0].time = 500 + 13;
                                         particleEmitter[0].particleToSpawn = 200; // between 0-255
-                                        particleEmitter[0].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[0].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[0].position.X = enemyPlayer.position.X;
                                         particleEmitter[0].power = 10f;
                                         //particle 3
                                         particleEmitter[1].fireBallParticleOn = true;
                                         particleEmitter[1].time = 500 + 13;
                                         particleEmitter[1].particleToSpawn = 50; // between 0-255
-                                        particleEmitter[1].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[1].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[1].position.X = enemyPlayer.position.X;
                                         particleEmitter[1].smoke = false;
                                         particleEmitter[1].power = 3;
@@ -128,7 +128,7 @@ namespace BowDude
                                         // head-shot branches use 270 degrees with a 260 to 280
                                         // spread.
                                         particleEmitter[3].angle = 90;
-                                        particleEmitter[3].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[3].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[3].position.X =  enemyPlayer.headPosition.X;
                                     }
                                     #endregion
@@ -150,7 +150,7 @@ namespace BowDude
                             // head shoot testing
                             if (arrowRectangle.Intersects(enemyPlayerHeadRectangle)) // start 13
                             {
-                                arrow[(int)masterState.currentArrow].dead = true;
+                                arrow[masterState.currentArrow].dead = true;
                                 headShot = true;
                                 // Only the enemy's timer is reset at the start of a head-shot,
                                 // before the arrow type is checked. On the player side, the timer
@@ -162,13 +162,13 @@ namespace BowDude
                                 if (!masterState.multiplayer)
                                     masterState.levelHeadShots[masterState.levelNumber - 1] = true;
 
-                                if (arrow[(int)masterState.currentArrow].arrowType == 0) // start 26
+                                if (arrow[masterState.currentArrow].arrowType == 0) // start 26
                                 {
-                                    arrow[(int)masterState.currentArrow].fire = false;
+                                    arrow[masterState.currentArrow].fire = false;
                                     enemyPlayer.decap = true;
                                     // The head flies off along the arrow's own slope vector, so a
                                     // faster arrow throws it further.
-                                    enemyPlayer.decapVelocity = arrow[(int)masterState.currentArrow].sloop;  // direction mulitply by force
+                                    enemyPlayer.decapVelocity = arrow[masterState.currentArrow].sloop;  // direction mulitply by force
 
                                     #region Particle
                                     {
@@ -183,7 +183,7 @@ namespace BowDude
                                         //particle 4
                                         particleEmitter[3].bloodParticleOn = true;
                                         particleEmitter[3].particleToSpawn = 100;
-                                        particleEmitter[3].position.Y = arrow[(int)masterState.currentArrow].position.Y;  
+                                        particleEmitter[3].position.Y = arrow[masterState.currentArrow].position.Y;  
                                         particleEmitter[3].position.X =  enemyPlayer.headPosition.X;
                                     }
                                     #endregion
@@ -194,31 +194,31 @@ namespace BowDude
 
                                     soundEffects.ImpactHuman();
                                 } // end 26
-                                if (arrow[(int)masterState.currentArrow].arrowType == 1) // start 27
+                                if (arrow[masterState.currentArrow].arrowType == 1) // start 27
                                 {
                                     #region Particle
                                     {
                                         //particle 1
                                         particleEmitter[2].head = true;
-                                        arrow[(int)masterState.currentArrow].dead = true;
+                                        arrow[masterState.currentArrow].dead = true;
                                         particleEmitter[2].bloodExplosionParticleOn = true;
                                         particleEmitter[2].time = 500 + 13;
                                         particleEmitter[2].particleToSpawn = 240; // between 0-255
-                                        particleEmitter[2].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[2].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[2].position.X = enemyPlayer.position.X;
                                         particleEmitter[2].power = 4;
                                         //particle 2
                                         particleEmitter[0].smokeParticleOn = true;
                                         particleEmitter[0].time = 500 + 13;
                                         particleEmitter[0].particleToSpawn = 200; // between 0-255
-                                        particleEmitter[0].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[0].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[0].position.X = enemyPlayer.position.X;
                                         particleEmitter[0].power = 10f;
                                         //particle 3
                                         particleEmitter[1].fireBallParticleOn = true;
                                         particleEmitter[1].time = 500 + 13;
                                         particleEmitter[1].particleToSpawn = 50; // between 0-255
-                                        particleEmitter[1].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[1].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[1].position.X = enemyPlayer.position.X;
                                         particleEmitter[1].smoke = false;
                                         particleEmitter[1].power = 3;
@@ -235,7 +235,7 @@ namespace BowDude
                                     // Only the head is hidden here; the body stays visible, unlike
                                     // the body explosion.
                                     enemyPlayer.invisibleHead = true;
-                                    arrow[(int)masterState.currentArrow].invisible = true;
+                                    arrow[masterState.currentArrow].invisible = true;
                                     soundEffects.ImpactHuman();
                                     enemyPlayer.hp = 100;
                                     // Both the impact sound and the explosion sound play on an
@@ -256,24 +256,24 @@ namespace BowDude
 
                             if (arrowRectangle.Intersects(playerRectangle))
                             {
-                                if (arrow[(int)masterState.currentArrow].arrowType == 0) // start 22
+                                if (arrow[masterState.currentArrow].arrowType == 0) // start 22
                                 {
-                                    arrow[(int)masterState.currentArrow].dead = true;
-                                    arrow[(int)masterState.currentArrow].fire = false;
+                                    arrow[masterState.currentArrow].dead = true;
+                                    arrow[masterState.currentArrow].fire = false;
                                     particleEmitter[0].bloodParticleOn = true; // turn on blood spawn
                                     particleEmitter[0].particleToSpawn = 100;
-                                    particleEmitter[0].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                    particleEmitter[0].position.Y = arrow[masterState.currentArrow].position.Y;
                                     particleEmitter[0].position.X = player.position.X;
                                     // Mirrors the enemy body hit for the player on turn 2.
                                     player.hp += 50;
                                     soundEffects.ImpactHuman();
                                 } // end 22
-                                if (arrow[(int)masterState.currentArrow].arrowType == 1) // start 23
+                                if (arrow[masterState.currentArrow].arrowType == 1) // start 23
                                 {
-                                    arrow[(int)masterState.currentArrow].invisible = true;
+                                    arrow[masterState.currentArrow].invisible = true;
                                     player.decap = true;
                                     player.decapVelocity = new Vector2(0, -1) * 8; // direction mulitply by force
-                                    arrow[(int)masterState.currentArrow].dead = true;
+                                    arrow[masterState.currentArrow].dead = true;
 
                                     #region Particle
                                     {
@@ -281,21 +281,21 @@ namespace BowDude
                                         particleEmitter[2].bloodExplosionParticleOn = true;
                                         particleEmitter[2].time = 500 + 13;
                                         particleEmitter[2].particleToSpawn = 240; // between 0-255
-                                        particleEmitter[2].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[2].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[2].position.X = player.position.X;
                                         particleEmitter[2].power = 4;
                                         //particle 2
                                         particleEmitter[0].smokeParticleOn = true;
                                         particleEmitter[0].time = 500 + 13;
                                         particleEmitter[0].particleToSpawn = 200; // between 0-255
-                                        particleEmitter[0].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[0].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[0].position.X = player.position.X;
                                         particleEmitter[0].power = 10f;
                                         //particle 3
                                         particleEmitter[1].fireBallParticleOn = true;
                                         particleEmitter[1].time = 500 + 13;
                                         particleEmitter[1].particleToSpawn = 50; // between 0-255
-                                        particleEmitter[1].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[1].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[1].position.X = player.position.X;
                                         particleEmitter[1].smoke = false;
                                         particleEmitter[1].power = 3;
@@ -303,7 +303,7 @@ namespace BowDude
                                         particleEmitter[3].bloodParticleOn = true;
                                         particleEmitter[3].particleToSpawn = 100;
                                         particleEmitter[3].angle = 90;
-                                        particleEmitter[3].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[3].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[3].position.X = player.headPosition.X;
                                     }
                                     #endregion
@@ -322,17 +322,17 @@ namespace BowDude
                             // head shoot testing
                             if (arrowRectangle.Intersects(playerHeadRectangle)) // start 9
                             {
-                                arrow[(int)masterState.currentArrow].dead = true;
+                                arrow[masterState.currentArrow].dead = true;
                                 headShot = true;
 
-                                if (arrow[(int)masterState.currentArrow].arrowType == 0) // start 24
+                                if (arrow[masterState.currentArrow].arrowType == 0) // start 24
                                 {
-                                    arrow[(int)masterState.currentArrow].fire = false;
+                                    arrow[masterState.currentArrow].fire = false;
                                     player.decap = true;
                                     // Unlike the enemy side, the player's timer is reset only for
                                     // plain arrows.
                                     player.time = 0;
-                                    player.decapVelocity = arrow[(int)masterState.currentArrow].sloop;  // direction mulitply by force
+                                    player.decapVelocity = arrow[masterState.currentArrow].sloop;  // direction mulitply by force
                                     
                                     #region Particle
                                     {
@@ -347,7 +347,7 @@ namespace BowDude
                                         //particle 4
                                         particleEmitter[3].bloodParticleOn = true;
                                         particleEmitter[3].particleToSpawn = 100;
-                                        particleEmitter[3].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[3].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[3].position.X = player.headPosition.X;
                                     }
                                     #endregion
@@ -356,31 +356,31 @@ namespace BowDude
 
                                     soundEffects.ImpactHuman();
                                 } // end 24
-                                if (arrow[(int)masterState.currentArrow].arrowType == 1) // start 25
+                                if (arrow[masterState.currentArrow].arrowType == 1) // start 25
                                 {
                                     #region Particle
                                     {
                                         //particle 1
                                         particleEmitter[2].head = true;
-                                        arrow[(int)masterState.currentArrow].dead = true;
+                                        arrow[masterState.currentArrow].dead = true;
                                         particleEmitter[2].bloodExplosionParticleOn = true;
                                         particleEmitter[2].time = 500 + 13;
                                         particleEmitter[2].particleToSpawn = 240; // between 0-255
-                                        particleEmitter[2].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[2].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[2].position.X = player.position.X;
                                         particleEmitter[2].power = 4;
                                         //particle 2
                                         particleEmitter[0].smokeParticleOn = true;
                                         particleEmitter[0].time = 500 + 13;
                                         particleEmitter[0].particleToSpawn = 200; // between 0-255
-                                        particleEmitter[0].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[0].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[0].position.X = player.position.X;
                                         particleEmitter[0].power = 10f;
                                         //particle 3
                                         particleEmitter[1].fireBallParticleOn = true;
                                         particleEmitter[1].time = 500 + 13;
                                         particleEmitter[1].particleToSpawn = 50; // between 0-255
-                                        particleEmitter[1].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                                        particleEmitter[1].position.Y = arrow[masterState.currentArrow].position.Y;
                                         particleEmitter[1].position.X = player.position.X;
                                         particleEmitter[1].smoke = false;
                                         particleEmitter[1].power = 3;
@@ -395,7 +395,7 @@ namespace BowDude
                                     #endregion
 
                                     player.invisibleHead = true;
-                                    arrow[(int)masterState.currentArrow].invisible = true;
+                                    arrow[masterState.currentArrow].invisible = true;
                                     soundEffects.ImpactHuman();
                                     player.hp = 100;
                                     soundEffects.Explosion();
@@ -404,11 +404,11 @@ namespace BowDude
                         } // end 17
 
                         // ground collison
-                        if (arrow[(int)masterState.currentArrow].position.Y > 580)  
+                        if (arrow[masterState.currentArrow].position.Y > 580)  
                         {
-                            arrow[(int)masterState.currentArrow].dead = true;
-                            arrow[(int)masterState.currentArrow].fire = false;
-                            arrow[(int)masterState.currentArrow].position.Y = 580;
+                            arrow[masterState.currentArrow].dead = true;
+                            arrow[masterState.currentArrow].fire = false;
+                            arrow[masterState.currentArrow].position.Y = 580;
                             soundEffects.ImpactHuman();
                         }
 
@@ -438,18 +438,18 @@ namespace BowDude
 
                             // After the bounce, an arrow moving slower than 1 unit per frame is
                             // treated as stopped.
-                            if (System.Math.Abs(arrow[(int)masterState.currentArrow].velocity.Length()) < 1 )
+                            if (System.Math.Abs(arrow[masterState.currentArrow].velocity.Length()) < 1 )
                                         {
-                                            arrow[(int)masterState.currentArrow].dead = true;
-                                            arrow[(int)masterState.currentArrow].fire = false;
+                                            arrow[masterState.currentArrow].dead = true;
+                                            arrow[masterState.currentArrow].fire = false;
                                         }
                                     } // end 18
 
                                     // spaw coliison, delete the arrow
                                     if (i.blockType == 1) // start 19
                                     {
-                                        arrow[(int)masterState.currentArrow].dead = true;
-                                        arrow[(int)masterState.currentArrow].fire = false;
+                                        arrow[masterState.currentArrow].dead = true;
+                                        arrow[masterState.currentArrow].fire = false;
                                         soundEffects.ImpactHuman();
                                     } // end 19
                                 } // end 6
@@ -464,16 +464,16 @@ namespace BowDude
                     // positioning arrows on head
                     if (enemyPlayer.decap)
                     {
-                        arrow[(int)masterState.currentArrow].position.Y = enemyPlayer.headPosition.Y;
-                        arrow[(int)masterState.currentArrow].position.X = enemyPlayer.headPosition.X;
-                        particleEmitter[3].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                        arrow[masterState.currentArrow].position.Y = enemyPlayer.headPosition.Y;
+                        arrow[masterState.currentArrow].position.X = enemyPlayer.headPosition.X;
+                        particleEmitter[3].position.Y = arrow[masterState.currentArrow].position.Y;
                         particleEmitter[3].position.X = enemyPlayer.headPosition.X;
                     }
                     else if (player.decap)
                     {
-                        arrow[(int)masterState.currentArrow].position.Y = player.headPosition.Y;
-                        arrow[(int)masterState.currentArrow].position.X = player.headPosition.X;
-                        particleEmitter[3].position.Y = arrow[(int)masterState.currentArrow].position.Y;
+                        arrow[masterState.currentArrow].position.Y = player.headPosition.Y;
+                        arrow[masterState.currentArrow].position.X = player.headPosition.X;
+                        particleEmitter[3].position.Y = arrow[masterState.currentArrow].position.Y;
                         particleEmitter[3].position.X = player.headPosition.X;
                     }
                 } // end 7
@@ -490,49 +490,49 @@ namespace BowDude
             float sideAngle = 180 - corneerAngle;
             float angle;
 
-            angle = MathHelper.ToDegrees((float)Math.Atan2(collisionPosition.Z - arrow[(int)masterState.currentArrow].position.Y,
-                     collisionPosition.X - arrow[(int)masterState.currentArrow].position.X) + MathHelper.ToRadians(180)); // start 10
+            angle = MathHelper.ToDegrees((float)Math.Atan2(collisionPosition.Z - arrow[masterState.currentArrow].position.Y,
+                     collisionPosition.X - arrow[masterState.currentArrow].position.X) + MathHelper.ToRadians(180)); // start 10
             
             // Same sector test as boxCollisions, but a contact only marks the arrow dead and does
             // not reposition it.
             if (angle < corneerAngle / 2) // start 11
             {
-                if (arrow[(int)masterState.currentArrow].position.X -
-                arrow[(int)masterState.currentArrow].radius <= collisionPosition.X + collisionWidth / 2) // start 28
+                if (arrow[masterState.currentArrow].position.X -
+                arrow[masterState.currentArrow].radius <= collisionPosition.X + collisionWidth / 2) // start 28
                 {
-                    arrow[(int)masterState.currentArrow].dead = true; 
+                    arrow[masterState.currentArrow].dead = true; 
                 }
             } // end 28
             else if (angle < corneerAngle / 2 + sideAngle) // start 29 // else if 1
             {
-                if (arrow[(int)masterState.currentArrow].position.Y -
-                arrow[(int)masterState.currentArrow].radius <= collisionPosition.Z + collisionHeight / 2) // start 31
+                if (arrow[masterState.currentArrow].position.Y -
+                arrow[masterState.currentArrow].radius <= collisionPosition.Z + collisionHeight / 2) // start 31
                 {
-                   arrow[(int)masterState.currentArrow].dead = true; 
+                   arrow[masterState.currentArrow].dead = true; 
                 }
             } // end 31
             else if (angle < corneerAngle * 1.5f + sideAngle) // start 32 // else if 2
             {
-                if (arrow[(int)masterState.currentArrow].position.X +
-                arrow[(int)masterState.currentArrow].radius >= collisionPosition.X - collisionWidth / 2) // start 33
+                if (arrow[masterState.currentArrow].position.X +
+                arrow[masterState.currentArrow].radius >= collisionPosition.X - collisionWidth / 2) // start 33
                 {
-                    arrow[(int)masterState.currentArrow].dead = true;
+                    arrow[masterState.currentArrow].dead = true;
                 }
             } // end 33
             else if (angle < corneerAngle * 1.5f + sideAngle * 2) // start 34 // else if 3
             {
-                if (arrow[(int)masterState.currentArrow].position.Y +
-                arrow[(int)masterState.currentArrow].radius >= collisionPosition.Z - collisionHeight / 2) // start 35
+                if (arrow[masterState.currentArrow].position.Y +
+                arrow[masterState.currentArrow].radius >= collisionPosition.Z - collisionHeight / 2) // start 35
                 {
-                    arrow[(int)masterState.currentArrow].dead = true;
+                    arrow[masterState.currentArrow].dead = true;
                 }
             } // end 35
             else if (angle < corneerAngle * 2 + sideAngle * 2) // start 36 // else if 4
             {
-                if (arrow[(int)masterState.currentArrow].position.X -
-                  arrow[(int)masterState.currentArrow].radius <= collisionPosition.X + collisionWidth / 2) // start 37
+                if (arrow[masterState.currentArrow].position.X -
+                  arrow[masterState.currentArrow].radius <= collisionPosition.X + collisionWidth / 2) // start 37
                 {
-                   arrow[(int)masterState.currentArrow].dead = true;
+                   arrow[masterState.currentArrow].dead = true;
                 }
             } // end 37
         } // end 36
@@ -552,76 +552,76 @@ namespace BowDude
             // The vector from the arrow to the block centre is flipped by adding 180 degrees, so
             // angle is the direction from the block to the arrow in 0..360 degrees. Screen Y
             // points down, so 90 degrees means the arrow is below the block.
-            angle = MathHelper.ToDegrees((float)Math.Atan2(collisionPosition.Y - arrow[(int)masterState.currentArrow].position.Y,
-                     collisionPosition.X - arrow[(int)masterState.currentArrow].position.X) + MathHelper.ToRadians(180)); // start 10
+            angle = MathHelper.ToDegrees((float)Math.Atan2(collisionPosition.Y - arrow[masterState.currentArrow].position.Y,
+                     collisionPosition.X - arrow[masterState.currentArrow].position.X) + MathHelper.ToRadians(180)); // start 10
 
             if (angle < corneerAngle / 2) // start 11
             {
                 // Right face: only acts if the arrow's left extent has passed the block's right
                 // edge. The arrow is then pushed back out by its radius, so the next frame does
                 // not register the same overlap again.
-                if (arrow[(int)masterState.currentArrow].position.X - 
-                  arrow[(int)masterState.currentArrow].radius < collisionPosition.X + collisionWidth / 2) // start 28
+                if (arrow[masterState.currentArrow].position.X - 
+                  arrow[masterState.currentArrow].radius < collisionPosition.X + collisionWidth / 2) // start 28
                 {
                     // place in position right on the wall
-                    arrow[(int)masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[(int)masterState.currentArrow].radius;
-                    arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                    arrow[masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[masterState.currentArrow].radius;
+                    arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
 
                     soundEffects.ImpactWood();
                 }
             } // end 28
             else if (angle < corneerAngle / 2 + sideAngle) // start 29 // else if 1
             {
-                if (arrow[(int)masterState.currentArrow].position.Y - 
-                  arrow[(int)masterState.currentArrow].radius < collisionPosition.Y + collisionHeight / 2) // start 27
+                if (arrow[masterState.currentArrow].position.Y - 
+                  arrow[masterState.currentArrow].radius < collisionPosition.Y + collisionHeight / 2) // start 27
                 {
                     // place in position right on the wall
-                    arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y + arrow[(int)masterState.currentArrow].radius + collisionHeight / 2;
+                    arrow[masterState.currentArrow].position.Y = collisionPosition.Y + arrow[masterState.currentArrow].radius + collisionHeight / 2;
 
                     // Vertical bounce off the bottom face is elastic here, while the top-face
                     // bounce below keeps only half the speed.
-                    arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -1;
+                    arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -1;
                     // Every vertical bounce resets the arrow's time counter to 0.
-                    arrow[(int)masterState.currentArrow].time = 0;
+                    arrow[masterState.currentArrow].time = 0;
                     soundEffects.ImpactWood();
                 }
             } // end 31
             else if (angle < corneerAngle * 1.5f + sideAngle) // start 32 // else if 2
             {
-                if (arrow[(int)masterState.currentArrow].position.X +
-                  arrow[(int)masterState.currentArrow].radius > collisionPosition.X - collisionWidth / 2) // start 33
+                if (arrow[masterState.currentArrow].position.X +
+                  arrow[masterState.currentArrow].radius > collisionPosition.X - collisionWidth / 2) // start 33
                 {
                     // place in position right on the wall
-                    arrow[(int)masterState.currentArrow].position.X = collisionPosition.X - arrow[(int)masterState.currentArrow].radius - collisionWidth / 2;
+                    arrow[masterState.currentArrow].position.X = collisionPosition.X - arrow[masterState.currentArrow].radius - collisionWidth / 2;
 
-                    arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                    arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                     soundEffects.ImpactWood();
                 }
             } // end 33
             else if (angle < corneerAngle * 1.5f + sideAngle * 2) // start 34 // else if 3
             {
-                if (arrow[(int)masterState.currentArrow].position.Y +
-                  arrow[(int)masterState.currentArrow].radius > collisionPosition.Y - collisionHeight / 2) // start 35
+                if (arrow[masterState.currentArrow].position.Y +
+                  arrow[masterState.currentArrow].radius > collisionPosition.Y - collisionHeight / 2) // start 35
                 {
                     // place in position right on the wall
-                    arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[(int)masterState.currentArrow].radius;
+                    arrow[masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[masterState.currentArrow].radius;
 
                     // A landing on top reverses Y at half magnitude, so repeated bounces decay,
                     // for example 8, then 4, then 2.
-                    arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -0.5f;
-                    arrow[(int)masterState.currentArrow].time = 0;
+                    arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -0.5f;
+                    arrow[masterState.currentArrow].time = 0;
                     soundEffects.ImpactWood();
                 }
             } // end 35
             else if (angle < corneerAngle * 2 + sideAngle * 2) // start 36 // else if 4
             {
-                if (arrow[(int)masterState.currentArrow].position.X -
-                   arrow[(int)masterState.currentArrow].radius < collisionPosition.X + collisionWidth / 2) // start 37
+                if (arrow[masterState.currentArrow].position.X -
+                   arrow[masterState.currentArrow].radius < collisionPosition.X + collisionWidth / 2) // start 37
                 {
                     // place in position right on the wall
-                    arrow[(int)masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[(int)masterState.currentArrow].radius;
+                    arrow[masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[masterState.currentArrow].radius;
 
-                    arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                    arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                     soundEffects.ImpactWood();
                 }
             } // end 37
@@ -629,117 +629,117 @@ namespace BowDude
 
         void radiusCollisons(float collisionRadius, Vector2 collisionPosition)
         {
-            rangeVector = arrow[(int)masterState.currentArrow].position - collisionPosition;
+            rangeVector = arrow[masterState.currentArrow].position - collisionPosition;
             // The arrow is treated as a circle of radius 8; any overlap with the disc pushes it
             // out to exactly 8 + collisionRadius from the centre.
             if (Math.Abs(rangeVector.Length()) < 8 + collisionRadius)
             {
-                arrow[(int)masterState.currentArrow].position = collisionPosition;
+                arrow[masterState.currentArrow].position = collisionPosition;
                 // Vector2.Normalize of a zero vector yields NaN components, so an arrow sitting
                 // exactly on the centre gets a NaN position.
-                arrow[(int)masterState.currentArrow].position += Vector2.Normalize(rangeVector) * (8 + collisionRadius);
+                arrow[masterState.currentArrow].position += Vector2.Normalize(rangeVector) * (8 + collisionRadius);
             }
         }
 
         void boxCollisions2(float collisionWidth, float collisionHeight, Vector2 collisionPosition)
         {
-            if (arrow[(int)masterState.currentArrow].sloop.X >= 0)
+            if (arrow[masterState.currentArrow].sloop.X >= 0)
             {
-                if (arrow[(int)masterState.currentArrow].sloop.Y >= 0)
+                if (arrow[masterState.currentArrow].sloop.Y >= 0)
                 {
                     // Compares the arrow's slope times the block's near edge X with the edge Y to
                     // choose between a top/bottom hit and a side hit. A zero sloop.X makes the
                     // division produce infinity or NaN.
-                    if ((arrow[(int)masterState.currentArrow].sloop.Y / arrow[(int)masterState.currentArrow].sloop.X) *  // sloop of the arrow
+                    if ((arrow[masterState.currentArrow].sloop.Y / arrow[masterState.currentArrow].sloop.X) *  // sloop of the arrow
                          (collisionPosition.X - collisionWidth * 0.5f) <= (collisionPosition.Y - collisionHeight * 0.5f)) //sloop of the top or bottom of the block
                     {
                         // bottom
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[(int)masterState.currentArrow].radius;
+                        arrow[masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[masterState.currentArrow].radius;
 
-                        arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -1;
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -1;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else
                     {
                         // left
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.X = collisionPosition.X - arrow[(int)masterState.currentArrow].radius - collisionWidth / 2;
+                        arrow[masterState.currentArrow].position.X = collisionPosition.X - arrow[masterState.currentArrow].radius - collisionWidth / 2;
 
-                        arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                        arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                         soundEffects.ImpactWood();
                     }
                 }
                 else
                 {
-                    if ((arrow[(int)masterState.currentArrow].sloop.Y / arrow[(int)masterState.currentArrow].sloop.X) *  // sloop of the arrow 
+                    if ((arrow[masterState.currentArrow].sloop.Y / arrow[masterState.currentArrow].sloop.X) *  // sloop of the arrow 
                          (collisionPosition.X - collisionWidth * 0.5f) >= (collisionPosition.Y + collisionHeight * 0.5f)) // sloop of the top or bottom of the block
                     {
                         // top
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y + arrow[(int)masterState.currentArrow].radius + collisionHeight / 2;
+                        arrow[masterState.currentArrow].position.Y = collisionPosition.Y + arrow[masterState.currentArrow].radius + collisionHeight / 2;
 
-                        arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -1;
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -1;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else
                     {
                         // left
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.X = collisionPosition.X - arrow[(int)masterState.currentArrow].radius - collisionWidth / 2;
+                        arrow[masterState.currentArrow].position.X = collisionPosition.X - arrow[masterState.currentArrow].radius - collisionWidth / 2;
 
-                        arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                        arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                         soundEffects.ImpactWood();
                     }
                 }
             }
             else
             {
-                if (arrow[(int)masterState.currentArrow].sloop.Y >= 0)
+                if (arrow[masterState.currentArrow].sloop.Y >= 0)
                 {
-                    if ((arrow[(int)masterState.currentArrow].sloop.Y / arrow[(int)masterState.currentArrow].sloop.X) *  // sloop of the arrow
+                    if ((arrow[masterState.currentArrow].sloop.Y / arrow[masterState.currentArrow].sloop.X) *  // sloop of the arrow
                          (collisionPosition.X + collisionWidth * 0.5f) <= (collisionPosition.Y - collisionHeight * 0.5f)) //sloop of the top or bottom of the block
                     {
                         // bottom
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[(int)masterState.currentArrow].radius;
+                        arrow[masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[masterState.currentArrow].radius;
 
                         // Only this branch of boxCollisions2 damps the bounce by half; the other
                         // vertical bounces here are fully elastic.
-                        arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -0.5f;
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -0.5f;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else // right
                     {
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[(int)masterState.currentArrow].radius;
+                        arrow[masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[masterState.currentArrow].radius;
 
-                        arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                        arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                         soundEffects.ImpactWood();
                     }
                 }
                 else
                 {
-                    if ((arrow[(int)masterState.currentArrow].sloop.Y / arrow[(int)masterState.currentArrow].sloop.X) * // sloop of the arrow
+                    if ((arrow[masterState.currentArrow].sloop.Y / arrow[masterState.currentArrow].sloop.X) * // sloop of the arrow
                          (collisionPosition.X + collisionWidth * 0.5f) >= (collisionPosition.Y + collisionHeight * 0.5f)) // sloop of the top or bottom of the block
                     {
                         // top
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y + arrow[(int)masterState.currentArrow].radius + collisionHeight / 2;
+                        arrow[masterState.currentArrow].position.Y = collisionPosition.Y + arrow[masterState.currentArrow].radius + collisionHeight / 2;
 
-                        arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -1;
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -1;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else // right
                     {
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[(int)masterState.currentArrow].radius;
+                        arrow[masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[masterState.currentArrow].radius;
 
-                        arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                        arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                         soundEffects.ImpactWood();
                     }
                 }
@@ -754,50 +754,50 @@ namespace BowDude
 
             // Which vertical edge is the near one depends on the horizontal direction of travel:
             // the left edge for rightward motion, the right edge otherwise.
-            if (arrow[(int)masterState.currentArrow].sloop.X >= 0)
+            if (arrow[masterState.currentArrow].sloop.X >= 0)
             {
-                sloopX = arrow[(int)masterState.currentArrow].position.X - arrow[(int)masterState.currentArrow].oldPostionX;
-                sloopY = arrow[(int)masterState.currentArrow].position.Y - arrow[(int)masterState.currentArrow].oldPostionY;
-                next = collisionPosition.X - collisionWidth * 0.5f - arrow[(int)masterState.currentArrow].oldPostionX;
+                sloopX = arrow[masterState.currentArrow].position.X - arrow[masterState.currentArrow].oldPostionX;
+                sloopY = arrow[masterState.currentArrow].position.Y - arrow[masterState.currentArrow].oldPostionY;
+                next = collisionPosition.X - collisionWidth * 0.5f - arrow[masterState.currentArrow].oldPostionX;
                 // Extrapolates the last step (old position to current position) out to the block's
                 // near vertical edge. The result is compared with the top or bottom edge to pick
                 // which face was struck. With old (0,0), step (10,5) and the edge 20 units ahead,
                 // next = 20 and nextPosition = (100/10)*20*5 + 0 = 1000. A zero horizontal step
                 // divides by zero in float, which gives an infinity or NaN rather than an
                 // exception.
-                nextPosition = (100 / sloopX) * (next) * sloopY + arrow[(int)masterState.currentArrow].oldPostionY;
+                nextPosition = (100 / sloopX) * (next) * sloopY + arrow[masterState.currentArrow].oldPostionY;
                    
-                if (arrow[(int)masterState.currentArrow].sloop.Y >= 0)
+                if (arrow[masterState.currentArrow].sloop.Y >= 0)
                 {
                     if (nextPosition <= (collisionPosition.Y - collisionHeight * 0.5f)) //sloop of the top or bottom of the block
                     {
                         // bottom
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[(int)masterState.currentArrow].radius;
+                        arrow[masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[masterState.currentArrow].radius;
 
                         // A block whose speed is exactly zero absorbs energy on a landing: Y
                         // reverses at half and X keeps 90%, so an arrow skidding on a static block
                         // slows down. A moving block reflects Y fully.
                         if (speed == 0)
                         {
-                            arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -0.5f;
-                            arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * 0.9f;
+                            arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -0.5f;
+                            arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * 0.9f;
                         }
                         else
                         {
-                            arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -1;
+                            arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -1;
                         }
 
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else
                     {
                         // left
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.X = collisionPosition.X - arrow[(int)masterState.currentArrow].radius - collisionWidth / 2;
+                        arrow[masterState.currentArrow].position.X = collisionPosition.X - arrow[masterState.currentArrow].radius - collisionWidth / 2;
 
-                        arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                        arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                         soundEffects.ImpactWood();
                     }
                 }
@@ -809,60 +809,60 @@ namespace BowDude
                     {
                         // top
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y + arrow[(int)masterState.currentArrow].radius + collisionHeight / 2;
+                        arrow[masterState.currentArrow].position.Y = collisionPosition.Y + arrow[masterState.currentArrow].radius + collisionHeight / 2;
 
-                        arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -1;
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -1;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else
                     {
                         // left
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.X = collisionPosition.X - arrow[(int)masterState.currentArrow].radius - collisionWidth / 2;
+                        arrow[masterState.currentArrow].position.X = collisionPosition.X - arrow[masterState.currentArrow].radius - collisionWidth / 2;
 
-                        arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                        arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                         soundEffects.ImpactWood();
                     }
                 }
             }
             else
             {
-                sloopX = arrow[(int)masterState.currentArrow].position.X - arrow[(int)masterState.currentArrow].oldPostionX;
-                sloopY = arrow[(int)masterState.currentArrow].position.Y - arrow[(int)masterState.currentArrow].oldPostionY;
-                next = collisionPosition.X + collisionWidth * 0.5f - arrow[(int)masterState.currentArrow].oldPostionX;
+                sloopX = arrow[masterState.currentArrow].position.X - arrow[masterState.currentArrow].oldPostionX;
+                sloopY = arrow[masterState.currentArrow].position.Y - arrow[masterState.currentArrow].oldPostionY;
+                next = collisionPosition.X + collisionWidth * 0.5f - arrow[masterState.currentArrow].oldPostionX;
                 // Same extrapolation as the rightward branch, but measured to the block's right
                 // edge because the arrow is moving left. next is negative here, and so is sloopX,
                 // so for a downward step the product is positive.
-                nextPosition = (100 / sloopX) * (next) * sloopY + arrow[(int)masterState.currentArrow].oldPostionY;
+                nextPosition = (100 / sloopX) * (next) * sloopY + arrow[masterState.currentArrow].oldPostionY;
 
-                if (arrow[(int)masterState.currentArrow].sloop.Y >= 0)
+                if (arrow[masterState.currentArrow].sloop.Y >= 0)
                 {
                     if (nextPosition <= (collisionPosition.Y - collisionHeight * 0.5f)) //sloop of the top or bottom of the block
                     {
                         // bottom
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[(int)masterState.currentArrow].radius;
+                        arrow[masterState.currentArrow].position.Y = collisionPosition.Y - collisionHeight / 2 - arrow[masterState.currentArrow].radius;
 
                         if (speed == 0)
                         {
-                            arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -0.5f;
-                            arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * 0.9f;
+                            arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -0.5f;
+                            arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * 0.9f;
                         }
                         else
                         {
-                            arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -1;
+                            arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -1;
                         }
 
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else // right
                     {
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[(int)masterState.currentArrow].radius;
+                        arrow[masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[masterState.currentArrow].radius;
 
-                        arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                        arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                         soundEffects.ImpactWood();
                     }
                 }
@@ -872,18 +872,18 @@ namespace BowDude
                     {
                         // top
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.Y = collisionPosition.Y + arrow[(int)masterState.currentArrow].radius + collisionHeight / 2;
+                        arrow[masterState.currentArrow].position.Y = collisionPosition.Y + arrow[masterState.currentArrow].radius + collisionHeight / 2;
 
-                        arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -1;
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -1;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else // right
                     {
                         // place in position right on the wall
-                        arrow[(int)masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[(int)masterState.currentArrow].radius;
+                        arrow[masterState.currentArrow].position.X = collisionPosition.X + collisionWidth / 2 + arrow[masterState.currentArrow].radius;
 
-                        arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                        arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                         soundEffects.ImpactWood();
                     }
                 }
@@ -914,24 +914,24 @@ namespace BowDude
                     {
                         // bottom
                         // place in position right on the wall
-                        newArrowPosition.Y = collisionPosition.Y - collisionHeight / 2 - arrow[(int)masterState.currentArrow].radius;
+                        newArrowPosition.Y = collisionPosition.Y - collisionHeight / 2 - arrow[masterState.currentArrow].radius;
 
                         // newArrowPosition and newArrowVelocity are local copies; changes here
                         // take effect only through the rotate-back at the end of the method.
                         newArrowVelocity.Y = newArrowVelocity.Y * -1;
 
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else
                     {
                         // left
                         // place in position right on the wall
-                        newArrowPosition.X = collisionPosition.X - arrow[(int)masterState.currentArrow].radius - collisionWidth / 2;
+                        newArrowPosition.X = collisionPosition.X - arrow[masterState.currentArrow].radius - collisionWidth / 2;
 
                         newArrowVelocity.X = newArrowVelocity.X * -1;
 
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                 }
@@ -941,22 +941,22 @@ namespace BowDude
                     {
                         // top
                         // place in position right on the wall
-                        newArrowPosition.Y = collisionPosition.Y + arrow[(int)masterState.currentArrow].radius + collisionHeight / 2;
+                        newArrowPosition.Y = collisionPosition.Y + arrow[masterState.currentArrow].radius + collisionHeight / 2;
 
                         newArrowVelocity.Y = newArrowVelocity.Y * -1;
 
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else
                     {
                         // left
                         // place in position right on the wall
-                        newArrowPosition.X = collisionPosition.X - arrow[(int)masterState.currentArrow].radius - collisionWidth / 2;
+                        newArrowPosition.X = collisionPosition.X - arrow[masterState.currentArrow].radius - collisionWidth / 2;
 
                         newArrowVelocity.X = newArrowVelocity.X * -1;
 
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                 }
@@ -974,21 +974,21 @@ namespace BowDude
                     {
                         // bottom
                         // place in position right on the wall
-                        newArrowPosition.Y = collisionPosition.Y - collisionHeight / 2 - arrow[(int)masterState.currentArrow].radius;
+                        newArrowPosition.Y = collisionPosition.Y - collisionHeight / 2 - arrow[masterState.currentArrow].radius;
 
                         newArrowVelocity.Y = newArrowVelocity.Y * -1;
                         
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else // right
                     {
                         // place in position right on the wall
-                        newArrowPosition.X = collisionPosition.X + collisionWidth / 2 + arrow[(int)masterState.currentArrow].radius;
+                        newArrowPosition.X = collisionPosition.X + collisionWidth / 2 + arrow[masterState.currentArrow].radius;
 
                         newArrowVelocity.X = newArrowVelocity.X * -1;
                         
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                 }
@@ -998,21 +998,21 @@ namespace BowDude
                     {
                         // top
                         // place in position right on the wall
-                        newArrowPosition.Y = collisionPosition.Y + arrow[(int)masterState.currentArrow].radius + collisionHeight / 2;
+                        newArrowPosition.Y = collisionPosition.Y + arrow[masterState.currentArrow].radius + collisionHeight / 2;
 
                         newArrowVelocity.Y = newArrowVelocity.Y * -1;
                         
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                     else // right
                     {
                         // place in position right on the wall
-                        newArrowPosition.X = collisionPosition.X + collisionWidth / 2 + arrow[(int)masterState.currentArrow].radius;
+                        newArrowPosition.X = collisionPosition.X + collisionWidth / 2 + arrow[masterState.currentArrow].radius;
 
                         newArrowVelocity.X = newArrowVelocity.X * -1;
                         
-                        arrow[(int)masterState.currentArrow].time = 0;
+                        arrow[masterState.currentArrow].time = 0;
                         soundEffects.ImpactWood();
                     }
                 }
@@ -1027,14 +1027,14 @@ namespace BowDude
             distance = collisionPosition - newArrowPosition;
             float angle2 = ((float)Math.Atan2(distance.Y, distance.X)) + rotation;
             Vector2 arrowOffPrevPosition = new Vector2((float)Math.Cos(angle2), (float)Math.Sin(angle2)) * Math.Abs(distance.Length());
-            arrow[(int)masterState.currentArrow].position = arrowOffPrevPosition;
+            arrow[masterState.currentArrow].position = arrowOffPrevPosition;
             // The offset was measured from the arrow to the centre, so subtracting it from the
             // centre gives the arrow's world position.
-            arrow[(int)masterState.currentArrow].position = collisionPosition - arrow[(int)masterState.currentArrow].position;
+            arrow[masterState.currentArrow].position = collisionPosition - arrow[masterState.currentArrow].position;
 
             // Rotates the reflected velocity back into world space, keeping its length.
             float angle = ((float)Math.Atan2(newArrowVelocity.Y, newArrowVelocity.X)) + rotation;
-            arrow[(int)masterState.currentArrow].velocity = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * Math.Abs(newArrowVelocity.Length());
+            arrow[masterState.currentArrow].velocity = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * Math.Abs(newArrowVelocity.Length());
 
 
         }
@@ -1046,35 +1046,35 @@ namespace BowDude
             float sideAngle = 180 - corneerAngle;
             float angle;
 
-            angle = MathHelper.ToDegrees((float)Math.Atan2(collisionPosition.Y - arrow[(int)masterState.currentArrow].position.Y,
-                     collisionPosition.X - arrow[(int)masterState.currentArrow].position.X) + MathHelper.ToRadians(180)); // start 10
+            angle = MathHelper.ToDegrees((float)Math.Atan2(collisionPosition.Y - arrow[masterState.currentArrow].position.Y,
+                     collisionPosition.X - arrow[masterState.currentArrow].position.X) + MathHelper.ToRadians(180)); // start 10
 
              if (angle < corneerAngle / 2) // start 11
              {
-                    arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                    arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                     soundEffects.ImpactWood();
              }
              else if (angle < corneerAngle / 2 + sideAngle) // start 29 // else if 1
              {
-                    arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -1;
-                    arrow[(int)masterState.currentArrow].time = 0;
+                    arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -1;
+                    arrow[masterState.currentArrow].time = 0;
              }
              else if (angle < corneerAngle * 1.5f + sideAngle) // start 32 // else if 2
              {
-                     arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                     arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                      soundEffects.ImpactWood();
              }
              else if (angle < corneerAngle * 1.5f + sideAngle * 2) // start 34 // else if 3
              {
                     // A top-face hit keeps half the vertical speed, matching boxCollisions. The
                     // bottom-face branch plays no sound.
-                    arrow[(int)masterState.currentArrow].velocity.Y = arrow[(int)masterState.currentArrow].velocity.Y * -0.5f;
-                    arrow[(int)masterState.currentArrow].time = 0;
+                    arrow[masterState.currentArrow].velocity.Y = arrow[masterState.currentArrow].velocity.Y * -0.5f;
+                    arrow[masterState.currentArrow].time = 0;
                     soundEffects.ImpactWood();
              }
              else if (angle < corneerAngle * 2 + sideAngle * 2) // start 36 // else if 4
              {
-                    arrow[(int)masterState.currentArrow].velocity.X = arrow[(int)masterState.currentArrow].velocity.X * -1;
+                    arrow[masterState.currentArrow].velocity.X = arrow[masterState.currentArrow].velocity.X * -1;
                     soundEffects.ImpactWood();
              }
             
@@ -1084,8 +1084,8 @@ namespace BowDude
         {
 
             Rectangle arrowRectangle = new Rectangle(
-                        (int)(arrow[(int)masterState.currentArrow].position.X - 2),      // X position 
-                        (int)(arrow[(int)masterState.currentArrow].position.Y - 2),      // Y position 
+                        (int)(arrow[masterState.currentArrow].position.X - 2),      // X position 
+                        (int)(arrow[masterState.currentArrow].position.Y - 2),      // Y position 
                         4,                                                               // width 
                         4);
 
@@ -1094,14 +1094,14 @@ namespace BowDude
             byte counter = 0; // trigger 
             // The per-frame displacement is taken from the stored old position rather than from
             // velocity, so it matches how far the arrow actually moved last frame.
-            Vector2 velocity = new Vector2(arrow[(int)masterState.currentArrow].position.X - arrow[(int)masterState.currentArrow].oldPostionX,
-                arrow[(int)masterState.currentArrow].position.Y - arrow[(int)masterState.currentArrow].oldPostionY);
+            Vector2 velocity = new Vector2(arrow[masterState.currentArrow].position.X - arrow[masterState.currentArrow].oldPostionX,
+                arrow[masterState.currentArrow].position.Y - arrow[masterState.currentArrow].oldPostionY);
             while (backUp)
             {
                 counter = 0;
                 // Steps the arrow back one frame's movement at a time until it no longer overlaps
                 // any wall. Then the last overlapping wall decides the bounce.
-                arrow[(int)masterState.currentArrow].position -= velocity;
+                arrow[masterState.currentArrow].position -= velocity;
 
                 // Scans wall[0] to wall[9] by fixed index, so the wall array must hold at least 10
                 // entries or this throws IndexOutOfRangeException.
@@ -1133,9 +1133,9 @@ namespace BowDude
         {
             // loopVec points from the arrow to the block centre; rangeVector is the opposite and
             // is exposed publicly.
-            Vector2 loopVec = collisionPosition - arrow[(int)masterState.currentArrow].position;
+            Vector2 loopVec = collisionPosition - arrow[masterState.currentArrow].position;
             // rangeVector is overwritten on every call, so it always holds the last block tested.
-            rangeVector = arrow[(int)masterState.currentArrow].position - collisionPosition;
+            rangeVector = arrow[masterState.currentArrow].position - collisionPosition;
 
             Vector2 boxRangeSize = Vector2.Zero;
             boxRangeSize.X = collisionWidth / 2;
@@ -1186,9 +1186,9 @@ namespace BowDude
                 {
                     // Expresses the arrow's heading in the block's unrotated frame. The magnitude
                     // comes from sloop, so the bounce keeps the arrow's speed.
-                    float arrowOffPrevRotation = arrow[(int)masterState.currentArrow].rotation - rotation;
-                    Vector2 prevVelocity = new Vector2(arrow[(int)masterState.currentArrow].sloop.X,
-                        arrow[(int)masterState.currentArrow].sloop.Y);
+                    float arrowOffPrevRotation = arrow[masterState.currentArrow].rotation - rotation;
+                    Vector2 prevVelocity = new Vector2(arrow[masterState.currentArrow].sloop.X,
+                        arrow[masterState.currentArrow].sloop.Y);
 
                     Vector2 arrowOffPrevSloop = new Vector2((float)Math.Cos(arrowOffPrevRotation), (float)Math.Sin(arrowOffPrevRotation)) * Math.Abs(prevVelocity.Length());
 

@@ -184,7 +184,7 @@ namespace BowDude
                             {
                                 if (displaylocal == true)
                                 {
-                                    spriteBatch.DrawString(tTextureLoader.HudFont, "Cant Purchase Game with Local Account".ToString(), new Vector2(84, 46), Color.White);
+                                    spriteBatch.DrawString(tTextureLoader.HudFont, "Cant Purchase Game with Local Account", new Vector2(84, 46), Color.White);
                                 }
                             }
                             spriteBatch.Draw(pressX, new Rectangle(50, 620, 512, 64), Color.White);

@@ -372,7 +372,7 @@ namespace BowDude
             {
                 // A black rectangle 12 px larger than each wall is drawn first. It uses the wall's
                 // rotation and origin, so it frames the wall drawn on top of it.
-                spriteBatch.Draw(textureLoader.blackBackGround, new Rectangle((int)(wall[i].position.X + camera.drawOffset.X), (int)(wall[i].position.Y + camera.drawOffset.Y), wall[i].width + 12, wall[i].height + 12), new Rectangle?(new Rectangle(0, 0, wall[i].width, wall[i].height)), Color.White, wall[i].rotation, new Vector2(wall[i].orgin.X,wall[i].orgin.Y), SpriteEffects.None, 0f);
+                spriteBatch.Draw(textureLoader.blackBackGround, new Rectangle((int)(wall[i].position.X + camera.drawOffset.X), (int)(wall[i].position.Y + camera.drawOffset.Y), wall[i].width + 12, wall[i].height + 12), new Rectangle(0, 0, wall[i].width, wall[i].height), Color.White, wall[i].rotation, new Vector2(wall[i].orgin.X,wall[i].orgin.Y), SpriteEffects.None, 0f);
 
             }
             
@@ -404,17 +404,17 @@ namespace BowDude
             // the wind scrolls slower than the world.
             if (elementVar.wind != 0)
             {
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position1.X + (camera.drawOffset.X * 0.6)), (int)(wind.position1.Y + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position2.X + (camera.drawOffset.X * 0.6)), (int)(wind.position2.Y + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position3.X + (camera.drawOffset.X * 0.6)), (int)(wind.position3.Y + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position4.X + (camera.drawOffset.X * 0.6)), (int)(wind.position4.Y + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position5.X + (camera.drawOffset.X * 0.6)), (int)(wind.position5.Y + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position1.X + (camera.drawOffset.X * 0.6)), (int)(wind.position1.Y + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position2.X + (camera.drawOffset.X * 0.6)), (int)(wind.position2.Y + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position3.X + (camera.drawOffset.X * 0.6)), (int)(wind.position3.Y + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position4.X + (camera.drawOffset.X * 0.6)), (int)(wind.position4.Y + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position5.X + (camera.drawOffset.X * 0.6)), (int)(wind.position5.Y + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
 
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position1.X + (camera.drawOffset.X * 0.6)), (int)(wind.position1.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position2.X + (camera.drawOffset.X * 0.6)), (int)(wind.position2.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position3.X + (camera.drawOffset.X * 0.6)), (int)(wind.position3.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position4.X + (camera.drawOffset.X * 0.6)), (int)(wind.position4.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
-                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position5.X + (camera.drawOffset.X * 0.6)), (int)(wind.position5.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle?(new Rectangle(0, 0, 1280, 720)), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position1.X + (camera.drawOffset.X * 0.6)), (int)(wind.position1.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position2.X + (camera.drawOffset.X * 0.6)), (int)(wind.position2.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position3.X + (camera.drawOffset.X * 0.6)), (int)(wind.position3.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position4.X + (camera.drawOffset.X * 0.6)), (int)(wind.position4.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
+                spriteBatch.Draw(windTexture, new Rectangle((int)(wind.position5.X + (camera.drawOffset.X * 0.6)), (int)(wind.position5.Y - 720 + camera.drawOffset.Y), 1280, 720), new Rectangle(0, 0, 1280, 720), Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0f);
             }
 
             // The second batch has no transform, so the HUD, menus, tip and cinematic are drawn in

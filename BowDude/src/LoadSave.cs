@@ -18,7 +18,7 @@ namespace BowDude
     public class LoadSave : Microsoft.Xna.Framework.GameComponent
     {
         IAsyncResult result;
-        Object stateobj;
+        object stateobj;
         GamePadState currentState;
 
         // Save/Load variables

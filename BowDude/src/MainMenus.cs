@@ -223,7 +223,7 @@ namespace BowDude {
                     spriteBatch.DrawString(LevelFont, (masterState.levelNumber - 1).ToString(), new Vector2(520, 230), Color.White);
                 }
 
-                spriteBatch.DrawString(LevelFont, " <" + masterState.levelNumber + ("> ").ToString(), new Vector2(570, 230), Color.Yellow);
+                spriteBatch.DrawString(LevelFont, " <" + masterState.levelNumber + "> ", new Vector2(570, 230), Color.Yellow);
 
                 // Level numbers to the right are capped at 30. Each one is white once
                 // levelProgress has reached it and gray while it is still locked.
@@ -270,7 +270,7 @@ namespace BowDude {
                         spriteBatch.DrawString(ScoreFont, masterState.levelShots[masterState.levelNumber - 1].ToString(), new Vector2(1050, 390), Color.Black, 0, new Vector2(0, 0), 1, SpriteEffects.None, 1);
 
                     } else {
-                        spriteBatch.DrawString(ScoreFont, ("N/A").ToString(), new Vector2(1010, 390), Color.Black, 0, new Vector2(0, 0), 1, SpriteEffects.None, 1);
+                        spriteBatch.DrawString(ScoreFont, "N/A", new Vector2(1010, 390), Color.Black, 0, new Vector2(0, 0), 1, SpriteEffects.None, 1);
                     }
                 }
             }
@@ -310,7 +310,7 @@ namespace BowDude {
 
                 // The current multiplayer level is drawn in red, while the single player level
                 // uses yellow.
-                spriteBatch.DrawString(LevelFont, " <" + masterState.MultiplayerLevel + ("> ").ToString(), new Vector2(570, 230), Color.Red);
+                spriteBatch.DrawString(LevelFont, " <" + masterState.MultiplayerLevel + "> ", new Vector2(570, 230), Color.Red);
 
                 // The multiplayer numbers to the right are capped at 10, and their unlock check
                 // uses MultiplayerLevelProgress.
@@ -373,7 +373,7 @@ namespace BowDude {
                 spriteBatch.Draw(purchaseScreen, new Rectangle(155, 90, 930, 540), Color.White);
 
                 if (cinematic.displaylocal) {
-                    spriteBatch.DrawString(tTextureLoader.HudFont, ("Cant Purchase Game with Local Account").ToString(), new Vector2(84, 46), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
+                    spriteBatch.DrawString(tTextureLoader.HudFont, "Cant Purchase Game with Local Account", new Vector2(84, 46), Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
                 }
 
             }

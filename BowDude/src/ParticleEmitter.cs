@@ -261,7 +261,7 @@ namespace BowDude
                         }
                         // Each ring is slower by 1. Once power is negative, velocities point the
                         // other way.
-                        power -= 1; ;
+                        power -= 1;
                     }
                 }
                 else

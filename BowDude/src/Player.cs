@@ -99,12 +99,12 @@ namespace BowDude
 
                     // Velocity grows with the total time since the last bounce, so the fall speeds
                     // up faster than with constant gravity.
-                    decapVelocity.Y += elementVar.gravity * ((float)time);
-                    decapVelocity.X += elementVar.wind * ((float)time);
+                    decapVelocity.Y += elementVar.gravity * time;
+                    decapVelocity.X += elementVar.wind * time;
 
                     // This adds the s = ½gt² term on top of the velocity step. With gravity 0.01
                     // and time 100, y = 0.5 * 0.01 * 10000 = 50.
-                    float y = .5f * elementVar.gravity * ((float)time * (float)time);
+                    float y = .5f * elementVar.gravity * ((float)time * time);
                     headPosition.Y += decapVelocity.Y + y;
                     headPosition.X += decapVelocity.X;
 
@@ -142,7 +142,7 @@ namespace BowDude
         /// </summary>
         public void Draw(SpriteBatch spriteBatch, Camera cam, TextureLoader tTextureLoader)
         {
-            spriteBatch.Draw(player1Icon, new Vector2(position.X + cam.drawOffset.X, position.Y - 120 + cam.drawOffset.Y), null, Color.White, 0f, new Vector2((float)128, 256), .5f, SpriteEffects.None, .9f);
+            spriteBatch.Draw(player1Icon, new Vector2(position.X + cam.drawOffset.X, position.Y - 120 + cam.drawOffset.Y), null, Color.White, 0f, new Vector2(128, 256), .5f, SpriteEffects.None, .9f);
 
             if(!invisible)
             {

@@ -38,18 +38,18 @@ namespace BowDude
         /// Index of the next slot to reuse in the arrow ring. Every shot writes arrow[arrowId] and
         /// then advances, wrapping after 29, so the arrow array needs at least 30 entries.
         /// </summary>
-        public Byte arrowId = 0;
+        public byte arrowId = 0;
         /// <summary>
         /// Milliseconds of trigger pull, weighted by how far the trigger is pressed, for the
         /// trigger-charge shot. Every shot sets it back to 0 so the next charge starts from
         /// nothing.
         /// </summary>
-        Single powerTime = 0f;
+        float powerTime = 0f;
         /// <summary>
         /// draw is set while the player is aiming and cleared when an arrow is fired. The Player2
         /// handlers read it to decide whether the opponent's facing may still be forced.
         /// </summary>
-        Boolean draw = false, AimState = true;
+        bool draw = false, AimState = true;
         Vector2 ratioXY = Vector2.Zero;
         public Vector2 aimPosition1 = Vector2.Zero, aimPosition2 = Vector2.Zero;
         #endregion
@@ -63,7 +63,7 @@ namespace BowDude
         /// Multiplies power (0..100) into launch speed. Full power gives an arrow velocity of
         /// length 100 * 0.15 = 15.
         /// </summary>
-        Single speed = 0.15f;
+        float speed = 0.15f;
 
         public PlayerControls(Game game, MasterState mMasterState, Player pPlayer, Arrows[] aArrow, SoundEffects sSoundEffects,
             EnemyPlayer eEenemyPlayer, Cinematic cCinematic, LoadSave lLoadSave, Reset rReset, Camera cCamera, TextureLoader tTextureLoader, ElementVar eElementVar)
@@ -163,7 +163,7 @@ namespace BowDude
                     // aimPosition always has length power. For example, angle 0 and power 50 give
                     // (50, 0).
                     player.power = MathHelper.Clamp(player.power, 0, 100);
-                    player.aimPosition = new Vector2((Single)Math.Cos(MathHelper.ToRadians(player.angle)), (Single)Math.Sin(MathHelper.ToRadians(player.angle))) * player.power;
+                    player.aimPosition = new Vector2((float)Math.Cos(MathHelper.ToRadians(player.angle)), (float)Math.Sin(MathHelper.ToRadians(player.angle))) * player.power;
 
                     if (keyboardState.IsKeyUp(Keys.L) && previousKeyboardState.IsKeyDown(Keys.L))
                     {
@@ -187,8 +187,8 @@ namespace BowDude
                         // Launch velocity is the unit aim direction times power times speed. For
                         // example, angle 0 and power 60 give (9, 0).
                         arrow[arrowId].velocity = new Vector2(
-                            (Single)Math.Cos(MathHelper.ToRadians(player.angle)),
-                            (Single)Math.Sin(MathHelper.ToRadians(player.angle))) *
+                            (float)Math.Cos(MathHelper.ToRadians(player.angle)),
+                            (float)Math.Sin(MathHelper.ToRadians(player.angle))) *
                              player.power * speed;
                         if (arrow[arrowId].arrowType == 0)
                         {
@@ -400,7 +400,7 @@ namespace BowDude
                     player.power = MathHelper.Clamp(player.power, 0, 100);
                     // Rebuilding the aim point from the clamped power pulls it back to at most 100
                     // units, so pushing the stick further does nothing.
-                    player.aimPosition = new Vector2((Single)Math.Cos(MathHelper.ToRadians(player.angle)), (Single)Math.Sin(MathHelper.ToRadians(player.angle))) * player.power;
+                    player.aimPosition = new Vector2((float)Math.Cos(MathHelper.ToRadians(player.angle)), (float)Math.Sin(MathHelper.ToRadians(player.angle))) * player.power;
                     #endregion
 
                     if (!masterState.tipState)
@@ -420,8 +420,8 @@ namespace BowDude
                             arrow[arrowId].position.Y = player.position.Y - 32;
                             arrow[arrowId].time = 0;
                             arrow[arrowId].velocity = new Vector2(
-                                (Single)Math.Cos(MathHelper.ToRadians(player.angle)),
-                                (Single)Math.Sin(MathHelper.ToRadians(player.angle))) *
+                                (float)Math.Cos(MathHelper.ToRadians(player.angle)),
+                                (float)Math.Sin(MathHelper.ToRadians(player.angle))) *
                                 (player.power * speed);
                             if (arrow[arrowId].arrowType == 0)
                             {
@@ -671,12 +671,12 @@ namespace BowDude
                         // Power changes by the right stick's component along the aim direction,
                         // with Y flipped. For example, at angle 0 the ratio is (1, 0), so full
                         // right stick X takes 1 power away per frame.
-                        ratioXY = new Vector2((Single)Math.Cos(MathHelper.ToRadians(player.angle)), (Single)Math.Sin(MathHelper.ToRadians(player.angle)));
+                        ratioXY = new Vector2((float)Math.Cos(MathHelper.ToRadians(player.angle)), (float)Math.Sin(MathHelper.ToRadians(player.angle)));
                         player.power -= Pad1.ThumbSticks.Right.Y * -ratioXY.Y + Pad1.ThumbSticks.Right.X * ratioXY.X;
                     }
 
                     player.power = MathHelper.Clamp(player.power, 0, 100);
-                    player.aimPosition = new Vector2((Single)Math.Cos(MathHelper.ToRadians(player.angle)), (Single)Math.Sin(MathHelper.ToRadians(player.angle))) * player.power;
+                    player.aimPosition = new Vector2((float)Math.Cos(MathHelper.ToRadians(player.angle)), (float)Math.Sin(MathHelper.ToRadians(player.angle))) * player.power;
                     #endregion
 
                         #region Shoot Arrow
@@ -694,8 +694,8 @@ namespace BowDude
                             arrow[arrowId].position.Y = player.position.Y - 32;
                             arrow[arrowId].time = 0;
                             arrow[arrowId].velocity = new Vector2(
-                                (Single)Math.Cos(MathHelper.ToRadians(player.angle)),
-                                (Single)Math.Sin(MathHelper.ToRadians(player.angle))) *
+                                (float)Math.Cos(MathHelper.ToRadians(player.angle)),
+                                (float)Math.Sin(MathHelper.ToRadians(player.angle))) *
                                 (player.power * speed);
                             if (arrow[arrowId].arrowType == 0)
                             {
@@ -949,7 +949,7 @@ namespace BowDude
                     }
 
                     enemyPlayer.power = MathHelper.Clamp(enemyPlayer.power, 0, 100);
-                    enemyPlayer.aimPosition = new Vector2((Single)Math.Cos(MathHelper.ToRadians(enemyPlayer.angle)), (Single)Math.Sin(MathHelper.ToRadians(enemyPlayer.angle))) * enemyPlayer.power;
+                    enemyPlayer.aimPosition = new Vector2((float)Math.Cos(MathHelper.ToRadians(enemyPlayer.angle)), (float)Math.Sin(MathHelper.ToRadians(enemyPlayer.angle))) * enemyPlayer.power;
                     #endregion
 
                     #region Shoot Arrow
@@ -965,8 +965,8 @@ namespace BowDude
 
                         arrow[arrowId].time = 0;
                         arrow[arrowId].velocity = new Vector2(
-                            (Single)Math.Cos(MathHelper.ToRadians(enemyPlayer.angle)),
-                            (Single)Math.Sin(MathHelper.ToRadians(enemyPlayer.angle))) *
+                            (float)Math.Cos(MathHelper.ToRadians(enemyPlayer.angle)),
+                            (float)Math.Sin(MathHelper.ToRadians(enemyPlayer.angle))) *
                             (enemyPlayer.power * speed);
                         if (arrow[arrowId].arrowType == 0)
                         {
@@ -1257,8 +1257,8 @@ namespace BowDude
                         arrow[arrowId].position.Y = enemyPlayer.position.Y - 32;
                         arrow[arrowId].time = 0;
                         arrow[arrowId].velocity = new Vector2(
-                            (Single)Math.Cos(MathHelper.ToRadians(enemyPlayer.angle)),
-                            (Single)Math.Sin(MathHelper.ToRadians(enemyPlayer.angle))) *
+                            (float)Math.Cos(MathHelper.ToRadians(enemyPlayer.angle)),
+                            (float)Math.Sin(MathHelper.ToRadians(enemyPlayer.angle))) *
                             (enemyPlayer.power * 0.32f);
                         if (arrow[arrowId].arrowType == 0)
                         {
