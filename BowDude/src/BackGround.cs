@@ -190,7 +190,7 @@ namespace BowDude
 
 
             // The hint board appears only in single-player on levels 1, 2 and 5, the same levels
-            // that have a full-screen tip in Draw3. It is drawn before the ground so the ground
+            // that have a full-screen tip in DrawTips. It is drawn before the ground so the ground
             // tiles overlap it.
             if (masterState.masterState == 1 && !masterState.multiplayer)
             {
@@ -210,7 +210,7 @@ namespace BowDude
         /// Grass overlay, kept in its own method so it can be drawn at a different point from Draw.
         /// One 64x64 cell is stretched to 2480x200. It follows the camera vertically only.
         /// </summary>
-        public void Draw2(SpriteBatch spriteBatch, Camera cam)
+        public void DrawGroundOverlay(SpriteBatch spriteBatch, Camera cam)
         {
             spriteBatch.Draw(groundOverlay, new Rectangle(0, (int)(600 + cam.drawOffset.Y), 2480, 200), new Rectangle(0, 0, 64, 64), Color.White, 0, Vector2.Zero, SpriteEffects.None, 0);
         }
@@ -220,7 +220,7 @@ namespace BowDude
         /// 1152x648. The 64 and 36 margins then centre it on a 1280x720 screen (64+1152+64 = 1280,
         /// 36+648+36 = 720).
         /// </summary>
-        public void Draw3(SpriteBatch spriteBatch, Camera cam, TextureLoader textureLoader)
+        public void DrawTips(SpriteBatch spriteBatch, Camera cam, TextureLoader textureLoader)
         {
             if (masterState.masterState == 1)
             {

@@ -39,8 +39,8 @@ namespace BowDude
             arrow = aArrow;
             enemyPlayer = eEnemyPlayer;
             graphics = gGraphics;
-            float graphicsWidth = graphics.GraphicsDevice.Viewport.Width / scaleAmount;
-            SpriteScale = Matrix.CreateScale(graphicsWidth, graphicsWidth, 1);
+            float scale = graphics.GraphicsDevice.Viewport.Width / scaleAmount;
+            SpriteScale = Matrix.CreateScale(scale, scale, 1);
            
         }
 
@@ -114,8 +114,8 @@ namespace BowDude
       /// </summary>
       public void UpdateZoom(float zoomAmount)
         {
-            float graphicsWidth = graphics.GraphicsDevice.Viewport.Width / zoomAmount;
-            SpriteScale = Matrix.CreateScale(graphicsWidth, graphicsWidth, 1);
+            float scale = graphics.GraphicsDevice.Viewport.Width / zoomAmount;
+            SpriteScale = Matrix.CreateScale(scale, scale, 1);
             scaleAmount = zoomAmount;
         }
     }

@@ -91,8 +91,8 @@ namespace BowDude
                     // last bounce, so the head speeds up faster the longer it flies.
                     decapVelocity.Y +=  elementVar.gravity * time;
                     decapVelocity.X += elementVar.wind * time;
-                    float f = 0.5f * elementVar.gravity * (time * time);
-                    headPosition.Y += decapVelocity.Y + f;
+                    float y = 0.5f * elementVar.gravity * (time * time);
+                    headPosition.Y += decapVelocity.Y + y;
                     headPosition.X += decapVelocity.X;
                     // 600 is the ground line for the head. Each bounce reverses and halves
                     // vertical speed, cuts horizontal speed to a quarter, and restarts time.

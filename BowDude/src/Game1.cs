@@ -362,7 +362,7 @@ namespace BowDude
             {
                 arrow[i].Draw(spriteBatch, camera);
             }
-            backGround.Draw2(spriteBatch, camera);
+            backGround.DrawGroundOverlay(spriteBatch, camera);
             for (int i = 0; i < 600; i++)
             {
                 bloodParticle[i].Draw(spriteBatch, camera);
@@ -428,7 +428,7 @@ namespace BowDude
             { 
             if (masterState.masterState1 == 1)
             {
-                backGround.Draw3(spriteBatch, camera, textureLoader);
+                backGround.DrawTips(spriteBatch, camera, textureLoader);
             }
             }
             cinematic.Draw(spriteBatch, camera, arrow, enemyPlayer, loadSave, reset, checkHit, player, textureLoader);

@@ -66,13 +66,13 @@ namespace BowDude
         float speed = 0.15f;
 
         public PlayerControls(Game game, MasterState mMasterState, Player pPlayer, Arrows[] aArrow, SoundEffects sSoundEffects,
-            EnemyPlayer eEenemyPlayer, Cinematic cCinematic, LoadSave lLoadSave, Reset rReset, Camera cCamera, TextureLoader tTextureLoader, ElementVar eElementVar)
+            EnemyPlayer eEnemyPlayer, Cinematic cCinematic, LoadSave lLoadSave, Reset rReset, Camera cCamera, TextureLoader tTextureLoader, ElementVar eElementVar)
             : base(game)
         {
             masterState = mMasterState;
             player = pPlayer;
             arrow = aArrow;
-            enemyPlayer = eEenemyPlayer;
+            enemyPlayer = eEnemyPlayer;
             soundEffects = sSoundEffects;
             cinematic = cCinematic;
             loadSave = lLoadSave;
@@ -333,7 +333,7 @@ namespace BowDude
             // stick and fires on A release.
             Oldpad1 = Oldpad3;
             Pad1 = GamePad.GetState(cControllingPlayer);
-            Vector2 test;
+            Vector2 aimOffset;
             #endregion
 
             if (masterState.masterState == 1)
@@ -366,8 +366,8 @@ namespace BowDude
                             -Pad1.ThumbSticks.Left.X,
                             Pad1.ThumbSticks.Left.Y);
 
-                        test = new Vector2(player.aimPosition.X - aimPosition1.X, player.aimPosition.Y - aimPosition1.Y);
-                        player.power = (float)Math.Sqrt(test.X * test.X + test.Y * test.Y);
+                        aimOffset = new Vector2(player.aimPosition.X - aimPosition1.X, player.aimPosition.Y - aimPosition1.Y);
+                        player.power = (float)Math.Sqrt(aimOffset.X * aimOffset.X + aimOffset.Y * aimOffset.Y);
                         player.angle = MathHelper.ToDegrees((float)Math.Atan2(player.aimPosition.Y - aimPosition1.Y, player.aimPosition.X - aimPosition1.X));
 
                         draw = true;
@@ -904,7 +904,7 @@ namespace BowDude
             // and uses Oldpad2 for its history.
             Pad1 = GamePad.GetState(cControllingPlayer2);
             Oldpad1 = Oldpad2;
-            Vector2 test;
+            Vector2 aimOffset;
             #endregion
 
             if (masterState.masterState == 1)
@@ -920,8 +920,8 @@ namespace BowDude
                             Pad1.ThumbSticks.Left.Y);
 
                         // Same free aim point scheme as player one, measured from aimPosition2.
-                        test = new Vector2(enemyPlayer.aimPosition.X - aimPosition2.X, enemyPlayer.aimPosition.Y - aimPosition2.Y);
-                        enemyPlayer.power = (float)Math.Sqrt(test.X * test.X + test.Y * test.Y);
+                        aimOffset = new Vector2(enemyPlayer.aimPosition.X - aimPosition2.X, enemyPlayer.aimPosition.Y - aimPosition2.Y);
+                        enemyPlayer.power = (float)Math.Sqrt(aimOffset.X * aimOffset.X + aimOffset.Y * aimOffset.Y);
                         enemyPlayer.angle = MathHelper.ToDegrees((float)Math.Atan2(enemyPlayer.aimPosition.Y - aimPosition2.Y, enemyPlayer.aimPosition.X - aimPosition2.X));
 
                         draw = true;
