@@ -66,7 +66,7 @@ namespace BowDude
         /// <param name="gameTime">Time passed since the last call to Update</param>
         public void ArrowUpdate(GameTime gameTime)
         {
-                if (masterState.masterState == 1)
+                if (masterState.masterState == (byte)masterstate.INGAME)
                 {
                 if (alive)
                 {
@@ -140,7 +140,7 @@ namespace BowDude
         /// <param name="spriteBatch">SpriteBatch to draw on</param>
         public void Draw(SpriteBatch spriteBatch, Camera cam)
         {
-                if (masterState.masterState == 1)
+                if (masterState.masterState == (byte)masterstate.INGAME)
                 {
                 if (alive)
                 {

@@ -192,7 +192,7 @@ namespace BowDude
             // The hint board appears only in single-player on levels 1, 2 and 5, the same levels
             // that have a full-screen tip in DrawTips. It is drawn before the ground so the ground
             // tiles overlap it.
-            if (masterState.masterState == 1 && !masterState.multiplayer)
+            if (masterState.masterState == (byte)masterstate.INGAME && !masterState.multiplayer)
             {
                 if (masterState.levelNumber == 1 || masterState.levelNumber == 2 || masterState.levelNumber == 5)
                 {
@@ -222,7 +222,7 @@ namespace BowDude
         /// </summary>
         public void DrawTips(SpriteBatch spriteBatch, Camera cam, TextureLoader textureLoader)
         {
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 if (!masterState.multiplayer)
                 {

@@ -64,7 +64,7 @@ namespace BowDude
         public override void Update(GameTime gameTime)
         {
             // Particles only move in game state 1, so they freeze while the menu is up.
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 if (alive == true)
                 {
@@ -126,7 +126,7 @@ namespace BowDude
         }
         public void Draw(SpriteBatch spriteBatch, Camera cam)
         {
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 if (alive == true)
                 {

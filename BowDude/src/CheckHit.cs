@@ -41,7 +41,7 @@ namespace BowDude
         public void CheckhitUpdate(GameTime gameTime)
         {
             // collision detection for arrow
-            if (masterState.masterState == 1) // start 1
+            if (masterState.masterState == (byte)masterstate.INGAME) // start 1
             {
                 // currentArrow indexes the arrow array on every access, so it must stay within the
                 // array's range.
@@ -55,7 +55,7 @@ namespace BowDude
                         4);                                                              // height 
 
                         // arrows and enemy collision region
-                        if (masterState.whosTurn == 1) // start 15
+                        if (masterState.whosTurn == (byte)whoseTurn.PLAYER) // start 15
                         {
                             // Body box is 32 wide, from 61 above to 17 below the position. The
                             // head box sits directly above it, from 103 to 61 above, so the two

@@ -64,11 +64,11 @@ namespace BowDude
         }
         public void Draw(SpriteBatch spriteBatch, Camera cam,Arrows[] aArrow,EnemyPlayer eEnemyPlayer,LoadSave lLoadSave,Reset rReset,CheckHit cCheckHit,Player pPlayer,TextureLoader tTextureLoader)
         {
-            if (masterState.cinematicState == 0)
+            if (masterState.cinematicState == (byte)cinematicState.INTRO)
             {
-                if (masterState.masterState == 0)
+                if (masterState.masterState == (byte)masterstate.MENUS)
                 {
-                    if (masterState.masterState1 == 0) //Main Title
+                    if (masterState.masterState1 == (byte)masterstate1.INGAMECINEMATIC) //Main Title
                     {
                         if (fadeOn == false)
                         {
@@ -82,9 +82,9 @@ namespace BowDude
 
                                 if (masterState.multiplayer == true)
                                 {
-                                    masterState.masterState = 1;
-                                    masterState.masterState1 = 0;
-                                    masterState.masterState0 = 0;
+                                    masterState.masterState = (byte)masterstate.INGAME;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                                    masterState.masterState0 = (byte)masterstate0.STORY;
                                     masterState.cinematicState = 1;
                                     // Starts the level title at full black so its own fade-out
                                     // begins from an opaque screen.
@@ -101,9 +101,9 @@ namespace BowDude
                                 }
                                 else
                                 {
-                                    masterState.masterState = 1;
-                                    masterState.masterState1 = 0;
-                                    masterState.masterState0 = 0;
+                                    masterState.masterState = (byte)masterstate.INGAME;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                                    masterState.masterState0 = (byte)masterstate0.STORY;
                                     masterState.cinematicState = 1;
                                     // A tip is shown only the first time levels 1, 2 and 5 are
                                     // reached, judged by whether saved progress is no further than
@@ -157,15 +157,15 @@ namespace BowDude
                         // bottom bar spans y = 630 to 780.
                         spriteBatch.Draw(cinematic, new Rectangle(-100, -50, 1440, 150), Color.White);
                         spriteBatch.Draw(cinematic, new Rectangle(-100, 630, 1440, 150), Color.White);
-                        if (masterState.masterState0 == 9)
+                        if (masterState.masterState0 == (byte)masterstate0.FINTROSCREEN)
                         {
                             spriteBatch.Draw(startButton, new Vector2(550, 620), Color.White);
                         }
-                        if (masterState.multiplayerState == 1)
+                        if (masterState.multiplayerState == (byte)multiplayerState.MAIN)
                         {
                             spriteBatch.Draw(player2StartButton, new Rectangle(700,630,336,48), Color.White);
                         }
-                        if (masterState.multiplayerState == 2)
+                        if (masterState.multiplayerState == (byte)multiplayerState.STARTLEVEL)
                         {
                             spriteBatch.Draw(aToStart, new Rectangle(650,630,396,48), Color.White);
                         }
@@ -190,7 +190,7 @@ namespace BowDude
                             spriteBatch.Draw(pressX, new Rectangle(50, 620, 512, 64), Color.White);
                         }
 
-                        if (masterState.masterState0 == 5 && masterState.multiplayer == false)
+                        if (masterState.masterState0 == (byte)masterstate0.LOCALORMULTIPLAYER && masterState.multiplayer == false)
                         {
                             spriteBatch.Draw(aToStart, new Rectangle(650,630,396,48), Color.White);
                         }
@@ -201,9 +201,9 @@ namespace BowDude
             {
                 if (masterState.cinematicState == 1) //Master Title
                 {
-                    if (masterState.masterState == 1)
+                    if (masterState.masterState == (byte)masterstate.INGAME)
                     {
-                        if (masterState.masterState1 == 0) //Level Title
+                        if (masterState.masterState1 == (byte)masterstate1.INGAMECINEMATIC) //Level Title
                         {
                            // Once the camera offset reaches 200 the screen fades back to black.
                            // When fully black, cam.time is set to -2000.
@@ -242,9 +242,9 @@ namespace BowDude
                 }
                 else if (masterState.cinematicState == 2) // Win or Loss
                 {
-                    if (masterState.masterState == 1) // Level State
+                    if (masterState.masterState == (byte)masterstate.INGAME) // Level State
                     {
-                        if (masterState.masterState1 == 3) //Outside Of level
+                        if (masterState.masterState1 == (byte)masterstate1.INGAMEARROWCAM) //Outside Of level
                         {
                             // The round-end fade runs unless both players are below 100 hp.
                             if (!(eEnemyPlayer.hp < 100 && pPlayer.hp < 100))
@@ -285,7 +285,7 @@ namespace BowDude
                                             }
                                             else
                                             {
-                                                masterState.masterState1 = 0;
+                                                masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
                                             }
                                             // Saves only when a new furthest level is reached.
                                             // Replaying an earlier level does not write a save.
@@ -305,7 +305,7 @@ namespace BowDude
                                             }
                                             else
                                             {
-                                                masterState.masterState1 = 0;
+                                                masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
                                             }
                                             if (masterState.MultiplayerLevel > masterState.MultiplayerLevelProgress)
                                             {
@@ -338,7 +338,7 @@ namespace BowDude
                 }
                 else if (masterState.cinematicState == 3) // Headshot
                 {
-                    if (masterState.masterState1 == 3) //Outside Of level
+                    if (masterState.masterState1 == (byte)masterstate1.INGAMEARROWCAM) //Outside Of level
                     {
                         // The bars animate only while the current arrow is still alive.
                         if (aArrow[masterState.currentArrow].dead == false)
@@ -366,11 +366,11 @@ namespace BowDude
                         }
                     }
                 }
-                else if (masterState.cinematicState == 4) // lost
+                else if (masterState.cinematicState == (byte)cinematicState.ENDDISPLAY) // lost
                 {
-                    if (masterState.masterState == 1)
+                    if (masterState.masterState == (byte)masterstate.INGAME)
                     {
-                        if (masterState.masterState1 == 0)
+                        if (masterState.masterState1 == (byte)masterstate1.INGAMECINEMATIC)
                         {
                             // Only fades out. The lost screen never fades back in, so the level
                             // text stays visible over the bars until the state changes.

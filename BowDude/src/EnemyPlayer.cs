@@ -66,7 +66,7 @@ namespace BowDude
 
         public override void Update(GameTime gameTime)
         {
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 if (playAnimation && animationKey != 7)
                 {
@@ -166,7 +166,7 @@ namespace BowDude
                     spriteBatch.Draw(playerTexture, new Rectangle((int)(headPosition.X + cam.drawOffset.X), (int)(headPosition.Y + cam.drawOffset.Y), 136, 42), new Rectangle((int)animationOffset.X, (int)animationOffset.Y, 136, 42), Color.White, 0f, new Vector2(68, 21), flip, 0f);
                 }
             }
-            if (masterState.masterState1 == 2)
+            if (masterState.masterState1 == (byte)masterstate1.INGAMEENEMYSTURN)
             {
                 // Markers are placed at multiples of aimPosition from the shoulder, -1.5 to 1.5.
                 // They grow from scale 0.1 on the far negative side, forming a dotted aim line

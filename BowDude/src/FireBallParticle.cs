@@ -54,7 +54,7 @@ namespace BowDude {
         /// </summary>
         public override void Update(GameTime gameTime)
         {
-            if (masterState.masterState == 1) {
+            if (masterState.masterState == (byte)masterstate.INGAME) {
 
                 if (alive == true) {
 
@@ -90,7 +90,7 @@ namespace BowDude {
 
         public void Draw(SpriteBatch spriteBatch, Camera cam) {
 
-            if (masterState.masterState == 1) {
+            if (masterState.masterState == (byte)masterstate.INGAME) {
 
                 if (alive == true) {
 

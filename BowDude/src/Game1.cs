@@ -193,7 +193,7 @@ namespace BowDude
         protected override void LoadContent()
         {
             spriteBatch = new SpriteBatch(GraphicsDevice);
-            masterState.masterState0 = 9;
+            masterState.masterState0 = (byte)masterstate0.FINTROSCREEN;
             mainMenus.Load(Content);
             textureLoader.Load(Content);
             soundEffects.Load(Content);
@@ -268,7 +268,7 @@ namespace BowDude
                 // While waiting for a second player, the first pad in One..Four pressing Start
                 // that differs from controllingPlayer becomes player two. If no pad qualifies,
                 // player two stays PlayerIndex.Two.
-                if (masterState.multiplayerState == 1)
+                if (masterState.multiplayerState == (byte)multiplayerState.MAIN)
                 {
                     controllingPlayer2 = PlayerIndex.Two;
 
@@ -284,7 +284,7 @@ namespace BowDude
                                 // SignedInGamers returns null for a pad with no signed-in profile,
                                 // so gamer can be null here.
                                 gamer = Gamer.SignedInGamers[controllingPlayer];
-                                masterState.multiplayerState = 2;
+                                masterState.multiplayerState = (byte)multiplayerState.STARTLEVEL;
                                 break;
 
                             }
@@ -426,7 +426,7 @@ namespace BowDude
             // The tip is only drawn when tipState is set and masterState1 is 1.
             if (masterState.tipState)
             { 
-            if (masterState.masterState1 == 1)
+            if (masterState.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
             {
                 backGround.DrawTips(spriteBatch, camera, textureLoader);
             }

@@ -108,7 +108,7 @@ namespace BowDude {
 
             // Draw the main menu options.
 
-            if (masterState.masterState == 0 && masterState.masterState0 != 5) {
+            if (masterState.masterState == (byte)masterstate.MENUS && masterState.masterState0 != (byte)masterstate0.LOCALORMULTIPLAYER) {
 
                 // Slides the banner down one pixel per draw call from -300 until its top edge
                 // reaches 0, so the drop takes 300 frames and then holds.
@@ -121,7 +121,7 @@ namespace BowDude {
                 spriteBatch.Draw(Title, new Rectangle(50, 115, 768, 192), Color.WhiteSmoke);
 
                 // While masterState0 is 9 only the title and banner show, with no buttons.
-                if (masterState.masterState0 != 9) {
+                if (masterState.masterState0 != (byte)masterstate0.FINTROSCREEN) {
                         // All four buttons share one destination rectangle, so each texture must
                         // carry its own button in its own spot over a transparent background.
                         spriteBatch.Draw(SinglePlayer, new Rectangle(200, 320, 468, 303), iconColor);
@@ -135,12 +135,12 @@ namespace BowDude {
 
                     // Draw higlighted item if selected.
 
-                    if (masterState.masterState0 == 0) {
+                    if (masterState.masterState0 == (byte)masterstate0.STORY) {
 
                         spriteBatch.Draw(SinglePlayer, new Rectangle(200, 320, 468, 303), selectColor);
                     }
 
-                    if (masterState.masterState0 == 1) {
+                    if (masterState.masterState0 == (byte)masterstate0.MULTIPLAYER) {
 
                         spriteBatch.Draw(TwoPlayer, new Rectangle(200, 320, 468, 303), selectColor);
 
@@ -151,12 +151,12 @@ namespace BowDude {
                         }
                     }
 
-                    if (masterState.masterState0 == 2) {
+                    if (masterState.masterState0 == (byte)masterstate0.CREDITS) {
 
                         spriteBatch.Draw(Credits, new Rectangle(200, 320, 468, 303), selectColor);
                     }
 
-                    if (masterState.masterState0 == 3) {
+                    if (masterState.masterState0 == (byte)masterstate0.EXIT) {
 
                         spriteBatch.Draw(Exit, new Rectangle(200, 320, 468, 303), selectColor);
                     }
@@ -167,7 +167,7 @@ namespace BowDude {
 
             // Draw level select screen.
 
-            if (masterState.masterState0 == 5 && masterState.multiplayer == false) {
+            if (masterState.masterState0 == (byte)masterstate0.LOCALORMULTIPLAYER && masterState.multiplayer == false) {
 
                 // Each level's preview is a 496x288 cell in a sheet five cells wide. Level 7, for
                 // example, gives X = 496 * (7 - 6) = 496 and Y = 288, which is the second cell of
@@ -275,7 +275,7 @@ namespace BowDude {
                 }
             }
 
-            if (masterState.masterState0 == 5 && masterState.multiplayer == true) {
+            if (masterState.masterState0 == (byte)masterstate0.LOCALORMULTIPLAYER && masterState.multiplayer == true) {
 
                 // The multiplayer sheet has only two rows, which covers levels 1 to 10. A value
                 // above 10 leaves levelOffset as it was.
@@ -342,7 +342,7 @@ namespace BowDude {
 
             // Draw ingame menu.
 
-            if (masterState.masterState == 1 && masterState.masterState1 == 4) {
+            if (masterState.masterState == (byte)masterstate.INGAME && masterState.masterState1 == 4) {
 
                 spriteBatch.Draw(IngameMenu, new Rectangle(400, 120, 424, 304), iconColor);
 

@@ -95,22 +95,22 @@ namespace BowDude
             KeyboardState keyboardState = Keyboard.GetState();
             GamePadState currentGamePadState = GamePad.GetState(PlayerIndex.One);
 
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 #region Difficulty Selection
                 // This block runs before User Controls, so pressing B moves to state 1 and aiming
                 // input is read in the same frame.
-                if (masterState.masterState1 == 0)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMECINEMATIC)
                 {
                     if (keyboardState.IsKeyDown(Keys.B))
                     {
-                        masterState.masterState1 = 1;
+                        masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                     }
                 }
                 #endregion
 
                 #region User Controls
-                if (masterState.masterState1 == 1)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
                 {
                     // Switches elementVar.expArrows between 0 (normal) and 1 (explosive). The next
                     // shot copies this value into the arrow's type.
@@ -174,7 +174,7 @@ namespace BowDude
                     // cannot skip the shot at once.
                     if (keyboardState.IsKeyUp(Keys.Space) && previousKeyboardState.IsKeyDown(Keys.Space))
                     {
-                        masterState.masterState1 = 3;
+                        masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                         masterState.cinematicState = 3;
                         powerTime = 0;
 
@@ -225,7 +225,7 @@ namespace BowDude
                 #endregion
 
                 #region Replay
-                if (masterState.masterState1 == 3)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEARROWCAM)
                 {
                     // Input is ignored until the tracked arrow reports dead, so the flight can
                     // finish before the turn returns.
@@ -233,7 +233,7 @@ namespace BowDude
                     {
                         if (keyboardState.IsKeyDown(Keys.B) && !masterState.cinematicOn)
                         {
-                            masterState.masterState1 = 1;
+                            masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
 
                             // Puts the cinematic scroll back to ±1240 and the archer's animation
                             // to the first frame before aiming starts again.
@@ -251,7 +251,7 @@ namespace BowDude
                             {
                                 masterState.cinematicOn = true;
                                 masterState.cinematicState = 2;
-                                masterState.masterState1 = 3;
+                                masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                                 cinematic.fadeOn = true;
                                 cinematic.fade = 0;
                             }
@@ -277,7 +277,7 @@ namespace BowDude
                     {
                         if (masterState.masterState10 == 0)
                         {
-                            masterState.masterState1 = 1;
+                            masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                         }
                         if (masterState.masterState10 == 1)
                         {
@@ -306,9 +306,9 @@ namespace BowDude
                                 enemyPlayer.angle = 180;
                             }
 
-                            masterState.masterState = 0;
-                            masterState.masterState1 = 0;
-                            masterState.cinematicState = 0;
+                            masterState.masterState = (byte)masterstate.MENUS;
+                            masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                            masterState.cinematicState = (byte)cinematicState.INTRO;
                             cinematic.fadeColor.A = 0;
                             cinematic.fade = 0;
                             cinematic.fadeOn = false;
@@ -336,10 +336,10 @@ namespace BowDude
             Vector2 aimOffset;
             #endregion
 
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
             #region Round Statistics
-                if (masterState.masterState1 == 1)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
                 {
                     #region Tips
                     // The tip toggle works only in single player and only on levels 1, 2 and 5.
@@ -410,7 +410,7 @@ namespace BowDude
                         {
                             AimState = true;
                             draw = false;
-                            masterState.masterState1 = 3;
+                            masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                             masterState.cinematicState = 3;
                             // Only this handler counts shots in currentLevelShots.
                             masterState.currentLevelShots++;
@@ -463,17 +463,17 @@ namespace BowDude
 
                 // This block comes after the shooting block, so the A release that leaves the
                 // start screen cannot also fire an arrow.
-                if (masterState.masterState1 == 0)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMECINEMATIC)
                 {
                     if (Pad1.Buttons.A == ButtonState.Released && Oldpad1.Buttons.A == ButtonState.Pressed)
                     {
-                            masterState.masterState1 = 1;
+                            masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                     }
                 }
                 #endregion
 
             #region Replay
-                if (masterState.masterState1 == 3)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEARROWCAM)
                 {
                     if (arrow[masterState.currentArrow].dead)
                     {
@@ -484,15 +484,15 @@ namespace BowDude
                             {
                                 if (!masterState.multiplayer)
                                 {
-                                    masterState.masterState1 = 1;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                                 }
                                 else
                                 {
                                     // Multiplayer turns swap between whosTurn 1 and 2. The aiming
                                     // state number equals the turn number.
-                                    if (masterState.whosTurn == 1)
-                                    { masterState.masterState1 = 2; masterState.whosTurn = 2; }
-                                    else { masterState.masterState1 = 1; masterState.whosTurn = 1; }
+                                    if (masterState.whosTurn == (byte)whoseTurn.PLAYER)
+                                    { masterState.masterState1 = (byte)masterstate1.INGAMEENEMYSTURN; masterState.whosTurn = 2; }
+                                    else { masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN; masterState.whosTurn = (byte)whoseTurn.PLAYER; }
                                 }
 
                                 cinematic.scrollneg = 1240;
@@ -514,7 +514,7 @@ namespace BowDude
                                 {
                                     masterState.cinematicOn = true;
                                     masterState.cinematicState = 2;
-                                    masterState.masterState1 = 3;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                                     cinematic.fadeOn = true;
                                     cinematic.fade = 0;
                                 }
@@ -522,7 +522,7 @@ namespace BowDude
                                 {
                                     masterState.cinematicOn = true;
                                     masterState.cinematicState = 2;
-                                    masterState.masterState1 = 3;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                                     cinematic.fadeOn = true;
                                     cinematic.fade = 0;
                                 }
@@ -593,11 +593,11 @@ namespace BowDude
                             }
 
 
-                            masterState.multiplayerState = 0;
+                            masterState.multiplayerState = (byte)multiplayerState.NONE;
 
-                            masterState.masterState = 0;
-                            masterState.masterState1 = 0;
-                            masterState.cinematicState = 0;
+                            masterState.masterState = (byte)masterstate.MENUS;
+                            masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                            masterState.cinematicState = (byte)cinematicState.INTRO;
 
                             cinematic.fadeOn = false;
                             cinematic.fade = 0;
@@ -619,11 +619,11 @@ namespace BowDude
                         masterState.levelNumber = 1;
                         loadSave.LoadLevel();
                         
-                        masterState.multiplayerState = 0;
+                        masterState.multiplayerState = (byte)multiplayerState.NONE;
 
-                        masterState.masterState = 0;
-                        masterState.masterState1 = 0;
-                        masterState.cinematicState = 0;
+                        masterState.masterState = (byte)masterstate.MENUS;
+                        masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                        masterState.cinematicState = (byte)cinematicState.INTRO;
 
                         cinematic.fadeOn = false;
                         cinematic.fade = 0;
@@ -650,10 +650,10 @@ namespace BowDude
             Pad1 = GamePad.GetState(cControllingPlayer);
             #endregion
 
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 #region Round Statistics
-                if (masterState.masterState1 == 1)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEPLAYERSTURN)
                 {
                     #region Analog
                     if (Pad1.ThumbSticks.Left.Y > 0.1 || Pad1.ThumbSticks.Left.Y < -0.1 || Pad1.ThumbSticks.Left.X > 0.1 || Pad1.ThumbSticks.Left.X < -0.1)
@@ -684,7 +684,7 @@ namespace BowDude
                         {
                             AimState = true;
                             draw = false;
-                            masterState.masterState1 = 3;
+                            masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                             masterState.cinematicState = 3;
                             // The aim point is cleared as soon as a shot starts.
                             player.aimPosition = Vector2.Zero;
@@ -731,17 +731,17 @@ namespace BowDude
 
             #region Difficulty Selection
 
-                if (masterState.masterState1 == 0)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMECINEMATIC)
                 {
                     if (Pad1.Buttons.A == ButtonState.Released && Oldpad1.Buttons.A == ButtonState.Pressed)
                     {
-                        masterState.masterState1 = 1;
+                        masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                     }
                 }
                 #endregion
 
             #region Replay
-                if (masterState.masterState1 == 3)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEARROWCAM)
                 {
                     if (arrow[masterState.currentArrow].dead)
                     {
@@ -752,13 +752,13 @@ namespace BowDude
 
                                 if (!masterState.multiplayer)
                                 {
-                                    masterState.masterState1 = 1;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                                 }
                                 else
                                 {
-                                    if (masterState.whosTurn == 1)
-                                    { masterState.masterState1 = 2; masterState.whosTurn = 2; }
-                                    else { masterState.masterState1 = 1; masterState.whosTurn = 1; }
+                                    if (masterState.whosTurn == (byte)whoseTurn.PLAYER)
+                                    { masterState.masterState1 = (byte)masterstate1.INGAMEENEMYSTURN; masterState.whosTurn = 2; }
+                                    else { masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN; masterState.whosTurn = (byte)whoseTurn.PLAYER; }
                                 }
 
                                 cinematic.scrollneg = 1240;
@@ -781,7 +781,7 @@ namespace BowDude
                                 {
                                     masterState.cinematicOn = true;
                                     masterState.cinematicState = 2;
-                                    masterState.masterState1 = 3;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                                     cinematic.fadeOn = true;
                                     cinematic.fade = 0;
                                 }
@@ -789,7 +789,7 @@ namespace BowDude
                                 {
                                     masterState.cinematicOn = true;
                                     masterState.cinematicState = 2;
-                                    masterState.masterState1 = 3;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                                     cinematic.fadeOn = true;
                                     cinematic.fade = 0;
                                 }
@@ -852,11 +852,11 @@ namespace BowDude
                             }
 
 
-                            masterState.multiplayerState = 0;
+                            masterState.multiplayerState = (byte)multiplayerState.NONE;
 
-                            masterState.masterState = 0;
-                            masterState.masterState1 = 0;
-                            masterState.cinematicState = 0;
+                            masterState.masterState = (byte)masterstate.MENUS;
+                            masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                            masterState.cinematicState = (byte)cinematicState.INTRO;
 
                             cinematic.fadeOn = false;
                             cinematic.fade = 0;
@@ -876,11 +876,11 @@ namespace BowDude
                         masterState.levelNumber = 1;
                         loadSave.LoadLevel();
 
-                        masterState.multiplayerState = 0;
+                        masterState.multiplayerState = (byte)multiplayerState.NONE;
 
-                        masterState.masterState = 0;
-                        masterState.masterState1 = 0;
-                        masterState.cinematicState = 0;
+                        masterState.masterState = (byte)masterstate.MENUS;
+                        masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                        masterState.cinematicState = (byte)cinematicState.INTRO;
 
                         cinematic.fadeOn = false;
                         cinematic.fade = 0;
@@ -907,10 +907,10 @@ namespace BowDude
             Vector2 aimOffset;
             #endregion
 
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 #region Round Statistics
-                if (masterState.masterState1 == 2)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEENEMYSTURN)
                 {
                     #region Analog
                     if (Pad1.ThumbSticks.Left.Y > 0.1 || Pad1.ThumbSticks.Left.Y < -0.1 || Pad1.ThumbSticks.Left.X > 0.1 || Pad1.ThumbSticks.Left.X < -0.1)
@@ -957,7 +957,7 @@ namespace BowDude
                     {
                         AimState = true;
                         draw = false;
-                        masterState.masterState1 = 3;
+                        masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                         masterState.cinematicState = 3;
                         arrow[arrowId].arrowType = elementVar.expArrows;
                         arrow[arrowId].position.X = enemyPlayer.position.X;
@@ -1005,17 +1005,17 @@ namespace BowDude
 
                 #region Difficulty Selection
 
-                if (masterState.masterState1 == 0)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMECINEMATIC)
                 {
                     if (Pad1.Buttons.A == ButtonState.Released && Oldpad1.Buttons.A == ButtonState.Pressed)
                     {
-                        masterState.masterState1 = 1;
+                        masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                     }
                 }
                 #endregion
 
                 #region Replay
-                if (masterState.masterState1 == 3)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEARROWCAM)
                 {
                     if (arrow[masterState.currentArrow].dead)
                     {
@@ -1026,13 +1026,13 @@ namespace BowDude
 
                                 if (!masterState.multiplayer)
                                 {
-                                    masterState.masterState1 = 1;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                                 }
                                 else
                                 {
-                                    if (masterState.whosTurn == 1)
-                                    { masterState.masterState1 = 2; masterState.whosTurn = 2; }
-                                    else { masterState.masterState1 = 1; masterState.whosTurn = 1; }
+                                    if (masterState.whosTurn == (byte)whoseTurn.PLAYER)
+                                    { masterState.masterState1 = (byte)masterstate1.INGAMEENEMYSTURN; masterState.whosTurn = 2; }
+                                    else { masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN; masterState.whosTurn = (byte)whoseTurn.PLAYER; }
                                 }
 
                                 cinematic.scrollneg = 1240;
@@ -1051,7 +1051,7 @@ namespace BowDude
                                 {
                                     masterState.cinematicOn = true;
                                     masterState.cinematicState = 2;
-                                    masterState.masterState1 = 3;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                                     cinematic.fadeOn = true;
                                     cinematic.fade = 0;
                                 }
@@ -1059,7 +1059,7 @@ namespace BowDude
                                 {
                                     masterState.cinematicOn = true;
                                     masterState.cinematicState = 2;
-                                    masterState.masterState1 = 3;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                                     cinematic.fadeOn = true;
                                     cinematic.fade = 0;
                                 }
@@ -1121,11 +1121,11 @@ namespace BowDude
                                 enemyPlayer.angle = 180;
                             }
 
-                            masterState.multiplayerState = 0;
+                            masterState.multiplayerState = (byte)multiplayerState.NONE;
 
-                            masterState.masterState = 0;
-                            masterState.masterState1 = 0;
-                            masterState.cinematicState = 0;
+                            masterState.masterState = (byte)masterstate.MENUS;
+                            masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                            masterState.cinematicState = (byte)cinematicState.INTRO;
 
                             cinematic.fadeOn = false;
                             cinematic.fade = 0;
@@ -1155,11 +1155,11 @@ namespace BowDude
                             player.angle = 180;
                         }
 
-                        masterState.multiplayerState = 0;
+                        masterState.multiplayerState = (byte)multiplayerState.NONE;
 
-                        masterState.masterState = 0;
-                        masterState.masterState1 = 0;
-                        masterState.cinematicState = 0;
+                        masterState.masterState = (byte)masterstate.MENUS;
+                        masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                        masterState.cinematicState = (byte)cinematicState.INTRO;
 
                         cinematic.fadeOn = false;
                         cinematic.fade = 0;
@@ -1186,10 +1186,10 @@ namespace BowDude
             Oldpad1 = Oldpad2;
             #endregion
 
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 #region Round Statistics
-                if (masterState.masterState1 == 2)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEENEMYSTURN)
                 {
                     #region Analog
                     // The right stick zooms with the same 2480 cap and left-edge limit as the
@@ -1248,7 +1248,7 @@ namespace BowDude
 
                     {
                         draw = false;
-                        masterState.masterState1 = 3;
+                        masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                         masterState.cinematicState = 3;
                         powerTime = 0;
 
@@ -1292,17 +1292,17 @@ namespace BowDude
 
                 #region Difficulty Selection
 
-                if (masterState.masterState1 == 0)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMECINEMATIC)
                 {
                     if (Pad1.Buttons.A == ButtonState.Released && Oldpad1.Buttons.A == ButtonState.Pressed)
                     {
-                        masterState.masterState1 = 1;
+                        masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                     }
                 }
                 #endregion
 
                 #region Replay
-                if (masterState.masterState1 == 3)
+                if (masterState.masterState1 == (byte)masterstate1.INGAMEARROWCAM)
                 {
                     if (arrow[masterState.currentArrow].dead)
                     {
@@ -1312,13 +1312,13 @@ namespace BowDude
                             {
                                 if (!masterState.multiplayer)
                                 {
-                                    masterState.masterState1 = 1;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN;
                                 }
                                 else
                                 {
-                                    if (masterState.whosTurn == 1)
-                                    { masterState.masterState1 = 2; masterState.whosTurn = 2; }
-                                    else { masterState.masterState1 = 1; masterState.whosTurn = 1; }
+                                    if (masterState.whosTurn == (byte)whoseTurn.PLAYER)
+                                    { masterState.masterState1 = (byte)masterstate1.INGAMEENEMYSTURN; masterState.whosTurn = 2; }
+                                    else { masterState.masterState1 = (byte)masterstate1.INGAMEPLAYERSTURN; masterState.whosTurn = (byte)whoseTurn.PLAYER; }
                                 }
 
                                 cinematic.scrollneg = 1240;
@@ -1339,7 +1339,7 @@ namespace BowDude
                                 {
                                     masterState.cinematicOn = true;
                                     masterState.cinematicState = 2;
-                                    masterState.masterState1 = 3;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                                     cinematic.fadeOn = true;
                                     cinematic.fade = 0;
                                 }
@@ -1347,7 +1347,7 @@ namespace BowDude
                                 {
                                     masterState.cinematicOn = true;
                                     masterState.cinematicState = 2;
-                                    masterState.masterState1 = 3;
+                                    masterState.masterState1 = (byte)masterstate1.INGAMEARROWCAM;
                                     cinematic.fadeOn = true;
                                     cinematic.fade = 0;
                                 }
@@ -1400,10 +1400,10 @@ namespace BowDude
                                 player.angle = 180;
                             }
 
-                            masterState.masterState = 0;
-                            masterState.masterState1 = 0;
-                            masterState.cinematicState = 0;
-                            masterState.multiplayerState = 0;
+                            masterState.masterState = (byte)masterstate.MENUS;
+                            masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                            masterState.cinematicState = (byte)cinematicState.INTRO;
+                            masterState.multiplayerState = (byte)multiplayerState.NONE;
 
                             cinematic.fadeOn = false;
                             cinematic.fade = 0;
@@ -1424,11 +1424,11 @@ namespace BowDude
                         masterState.levelNumber = 1;
                         loadSave.LoadLevel();
 
-                        masterState.multiplayerState = 0;
+                        masterState.multiplayerState = (byte)multiplayerState.NONE;
 
-                        masterState.masterState = 0;
-                        masterState.masterState1 = 0;
-                        masterState.cinematicState = 0;
+                        masterState.masterState = (byte)masterstate.MENUS;
+                        masterState.masterState1 = (byte)masterstate1.INGAMECINEMATIC;
+                        masterState.cinematicState = (byte)cinematicState.INTRO;
 
                         cinematic.fadeOn = false;
                         cinematic.fade = 0;

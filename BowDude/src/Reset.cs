@@ -240,7 +240,7 @@ namespace BowDude {
             masterState.currentLevelShots = 0;
 
             // Play always restarts with player 1's turn.
-            masterState.whosTurn = 1;
+            masterState.whosTurn = (byte)whoseTurn.PLAYER;
 
             masterState.cinematicOn = false;
 

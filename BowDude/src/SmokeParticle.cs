@@ -33,7 +33,7 @@ namespace BowDude
         public override void Update(GameTime gameTime)
         {
             // smoke only moves and fades in master state 1
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 if (alive == true)
                 {
@@ -64,7 +64,7 @@ namespace BowDude
 
         public void Draw(SpriteBatch spriteBatch, Camera cam)
         {
-            if (masterState.masterState == 1)
+            if (masterState.masterState == (byte)masterstate.INGAME)
             {
                 if (alive == true)
                 {
